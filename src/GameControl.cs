@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public enum BAR_TYPE
+public enum STAGE_STEP
 {
     STAGE_START,
     STAGE_CLEAR,
@@ -21,7 +21,7 @@ public class GameControl : MonoBehaviour {
 	tk2dTextMesh score_textmesh;
 	UISlider hp_slider;
 
-    BAR_TYPE BAR_TYPE = BAR_TYPE.STAGE_START;
+    STAGE_STEP BAR_TYPE = STAGE_STEP.STAGE_START;
 
 	int max_limit;
 	public float elapsedTime;

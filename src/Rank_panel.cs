@@ -151,7 +151,7 @@ public class Rank_panel : MonoBehaviour {
 	{
  		// The daily popup appears only when more than 24 hours have passed since dailygiftTime.
  		// For example, 24.5 hours shows it and 23 hours does not.
- 		DateTime dtd = DateTime.Now - SaveLoad.instance.dailygiftTime;
+ 		TimeSpan dtd = DateTime.Now - SaveLoad.instance.dailygiftTime;
  		float fTotalHour =  (float)dtd.TotalHours;
 
 		bool showDaily = false;

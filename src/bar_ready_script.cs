@@ -303,12 +303,12 @@ public class bar_ready_script : MonoBehaviour {
 			// The numbers 5 and 6 are raw character indices: 5 is CHR_006 and 6 is CHR_007,
 			// matching the cases that reach these states.
 			if (m_chr == 5) {
-				bar_readyanim.Play(Get_ReadyAniName(BAR_STATE.HIT));
+				bar_readyanim.Play(Get_ReadyAniName(BAR_STATE.LEFT));
 			}
 			break;
 		case READY_STATE.MOVE2:
 			if (m_chr == 5) {
-				bar_readyanim.Play(Get_ReadyAniName(BAR_STATE.MOVE));
+				bar_readyanim.Play(Get_ReadyAniName(BAR_STATE.RIGHT));
 			}
 			break;
 		case READY_STATE.ANI: // shadow

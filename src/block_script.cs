@@ -373,7 +373,7 @@ public class block_script : MonoBehaviour
     void OnCollisionEnter(Collision other)
     {
         // With no effect type set, ball hits and the bottom wall are ignored.
-        if (BaseGame.boardcontrol.m_effecttype == EFFECT_BLOCK.NULL) return;
+        if ((int)BaseGame.boardcontrol.m_effecttype == (int)EFFECT_BLOCK.NULL) return;
 
         if (other.gameObject.tag == "ball_obj")
         {
@@ -401,7 +401,7 @@ public class block_script : MonoBehaviour
             Break_Block(true, transform.position, EFFECT_BLOCK.GUNE);
         }
 
-        if (BaseGame.boardcontrol.m_effecttype == EFFECT_BLOCK.NULL) return;
+        if ((int)BaseGame.boardcontrol.m_effecttype == (int)EFFECT_BLOCK.NULL) return;
 
         // 행사중엔...
         if (BaseGame.boardcontrol.bisBonusEvent || !BaseGame.bBlockBreak) return;

@@ -1,5 +1,4 @@
 using System;
-using _2D;
 using UnityEngine;
 
 public class menu_item : MonoBehaviour

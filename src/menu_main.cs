@@ -195,7 +195,7 @@ public class menu_main : MonoBehaviour
 		//	rank time
 		UpdateRankingDate ();
 			
-		if( mGameController.GetComponent<GameManager>().GetCurSubMode() == ChangeModeOption.SUB_MODE.SUB_NULL )
+		if( mGameController.GetComponent<GameManager>().GetCurSubMode() == ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU )
 		{
 			paddle_time.text = Util.Update_Paddle();
 		}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class shop_ruby : MonoBehaviour
+{
+	public void SetPromotion()
+	{
+	}
+}

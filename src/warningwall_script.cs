@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class warningwall_script : MonoBehaviour
+{
+	public bool Show;
+}
