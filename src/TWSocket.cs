@@ -1,5 +1,10 @@
+using System;
 using System.Net.Sockets;
 
+/// <summary>
+/// The client socket. Every packet, both ways, starts with its id and its body size as
+/// little-endian ints; netManager writes the body to mClient's stream after WriteHeader.
+/// </summary>
 public class TWSocket
 {
 	public enum ePacketID
@@ -22,9 +27,18 @@ public class TWSocket
 		_eCSLoginUserNew2 = 2018
 	};
 
+	public const int HEADER_SIZE = 8;
+
 	public TcpClient mClient;
+	// 응답을 기다리는 요청 수
+	public int mWaitCount = 0;
 
 	public void WriteHeader(int _id, int _size)
 	{
+		byte[] header = new byte[HEADER_SIZE];
+		Array.Copy(BitConverter.GetBytes(_id), 0, header, 0, 4);
+		Array.Copy(BitConverter.GetBytes(_size), 0, header, 4, 4);
+		mClient.GetStream().Write(header, 0, HEADER_SIZE);
+		mWaitCount++;
 	}
 }

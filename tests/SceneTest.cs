@@ -11,6 +11,7 @@ public abstract class SceneTest : IDisposable
 {
 	protected readonly List<string> log = new List<string>();
 	protected readonly List<string> exceptions = new List<string>();
+	protected readonly List<string> errors = new List<string>();
 
 	protected SceneTest()
 	{
@@ -22,33 +23,52 @@ public abstract class SceneTest : IDisposable
 	{
 		log.Add(text);
 		if (type == LogType.Exception) exceptions.Add(text);
+		if (type == LogType.Error) errors.Add(text);
 	}
 
-	public void Dispose() { Application.logMessageReceived -= OnLog; }
-
-	// A prefab loadable under its path. Objects under it are built before it is instantiated.
-	protected static GameObject Prefab(string path, string tag = null)
+	public void Dispose()
 	{
-		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		if (tag != null) go.tag = tag;
-		Resources.Add(path, go);
-		return go;
+		Application.logMessageReceived -= OnLog;
+		if (server != null) server.Dispose();
 	}
 
-	// An object under parent (or at the root when parent is null) with the given components.
-	protected static GameObject Obj(GameObject parent, string name, params Type[] components)
+	protected GameServer server;
+
+	// Starts the server stand-in and points the game's "server" setting at it.
+	protected GameServer Server()
 	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
+		server = new GameServer();
+		Resources.Add("server", new TextAsset(System.Text.Encoding.ASCII.GetBytes("localhost:" + server.Port), "server"));
+		return server;
 	}
 
-	protected static GameObject Manager()
+	// The state the login leaves: the server knows the player, netManager holds the user and the
+	// server's time.
+	protected GameServer.User SignIn()
 	{
-		GameObject go = new GameObject("GameManager");
-		go.tag = "GameController";
-		go.AddComponent<GameManager>();
-		return go;
+		if (server == null) Server();
+		string udid = androidMng.Instance.Get_UDID();
+		GameServer.User user = server.FindUser(udid) ?? server.AddUser(udid, "player", 0x6B007200);
+		SaveLoad.instance.Init();
+		EngineLoop.Run(1);
+		Request(() => netManager.Instance.Send_LoginUserNew2(), h => netManager.Instance.onLoginUserNew2 = h);
+		Request(() => netManager.Instance.Send_CheckTime(), h => netManager.Instance.onCheckTime = h);
+		return user;
 	}
+
+	// Sends one request through netManager and plays frames until its reply has been handled.
+	protected static void Request(Action send, Action<netManager.delegateReceiveBuff> hook)
+	{
+		bool done = false;
+		hook(b => done = true);
+		send();
+		RunUntil(() => done);
+	}
+
+	// Plays frames until the condition holds, as the engine would; fails after a while.
+	protected static void RunUntil(Func<bool> condition)
+	{
+		Assert.True(EngineLoop.RunUntil(condition, 3000), "timed out");
+	}
+
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Panels;
 
 public class StartTests : SceneTest
 {
