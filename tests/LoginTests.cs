@@ -8,7 +8,7 @@ public class LoginTests : SceneTest
 	GameManager Boot()
 	{
 		LoadingIcon();
-		Login(Atlas());
+		Login();
 		Title();
 		return Manager().GetComponent<GameManager>();
 	}
@@ -32,8 +32,7 @@ public class LoginTests : SceneTest
 		Assert.Equal("alice", user.Nick);
 		Assert.NotNull(user.Save);
 		Assert.Equal(1, SaveLoad.instance.Get_Level());
-		Assert.Empty(exceptions);
-		Assert.Empty(errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -56,7 +55,6 @@ public class LoginTests : SceneTest
 		Assert.Equal(3, BaseGame.GetSelect_chr());
 		Assert.Equal(55, SaveLoad.instance.treasure_point);
 		Assert.Equal(40, SaveLoad.instance.Load_Ruby());
-		Assert.Empty(exceptions);
-		Assert.Empty(errors);
+		NoErrors();
 	}
 }

@@ -1,16 +1,20 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 // The parts of the game's prefabs and scene that the jobs look up: names, tags, components and the
 // fields the editor would have set.
 public static class Panels
 {
+	static UIAtlas s_atlas;
+
 	// The atlas every NGUI sprite points at; it holds no sprite, so localized names fall back to "en".
 	public static UIAtlas Atlas()
 	{
 		GameObject go = new GameObject("atlas");
 		Resources.Add("atlas", go);
-		return go.AddComponent<UIAtlas>();
+		s_atlas = go.AddComponent<UIAtlas>();
+		return s_atlas;
 	}
 
 	public static GameObject Obj(GameObject parent, string name, params Type[] components)
@@ -23,14 +27,28 @@ public static class Panels
 
 	public static T Add<T>(GameObject parent, string name) where T : Component
 	{
-		return Obj(parent, name, typeof(T)).GetComponent<T>();
+		T c = Obj(parent, name, typeof(T)).GetComponent<T>();
+		UISprite sprite = c as UISprite;
+		if (sprite != null) sprite.atlas = s_atlas ?? Atlas();
+		return c;
 	}
 
-	public static UISprite Sprite(GameObject parent, string name, UIAtlas atlas)
+	// A script on parent whose unset object fields each get a child of that name, as the prefab
+	// would hold them.
+	public static T Script<T>(GameObject parent) where T : Component
 	{
-		UISprite sprite = Add<UISprite>(parent, name);
-		sprite.atlas = atlas;
-		return sprite;
+		T script = parent.GetComponent<T>() ?? parent.AddComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.GetValue(script) != null && !f.GetValue(script).Equals(null)) continue;
+			if (f.FieldType == typeof(GameObject)) f.SetValue(script, Obj(parent, f.Name));
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+			{
+				MethodInfo add = typeof(Panels).GetMethod("Add").MakeGenericMethod(f.FieldType);
+				f.SetValue(script, add.Invoke(null, new object[] { parent, f.Name }));
+			}
+		}
+		return script;
 	}
 
 	public static GameObject Prefab(string path, string tag = null)
@@ -41,40 +59,13 @@ public static class Panels
 		return go;
 	}
 
-	public static GameObject LoadingIcon() { return Obj(null, "loading", typeof(UISprite)).Tagged("LOADING_ICON"); }
-
 	public static GameObject Tagged(this GameObject go, string tag)
 	{
 		go.tag = tag;
 		return go;
 	}
 
-	// The login panel with its nickname input and keyboard.
-	public static void Login(UIAtlas atlas)
-	{
-		GameObject input = Prefab("prefabs/gameIdInput");
-		gameIdInput idInput = input.AddComponent<gameIdInput>();
-		Add<UILabel>(input, "InputLabel");
-		Sprite(input, "TitleText", atlas);
-		idInput.sameID = Sprite(input, "sameID", atlas);
-
-		GameObject keyboard = Prefab("prefabs/209_engKeyboard");
-		keyboard.AddComponent<engKeyboard>();
-		for (char c = 'a'; c <= 'z'; c++) Add<tk2dSprite>(keyboard, "key_" + c);
-		Add<tk2dSprite>(keyboard, "key_shift");
-
-		GameObject login = Prefab("prefabs/000_Login_Panel", "LOGIN_PANEL");
-		login_script script = login.AddComponent<login_script>();
-		script.m_gameIdInput = idInput;
-		script.day_blackBg = Obj(login, "day_blackBg");
-		script.lormelinLogo = Obj(login, "lormelinLogo");
-		Add<tk2dSprite>(login, "00_titleback");
-	}
-
-	public static void Title()
-	{
-		Prefab("prefabs/001_Title_Panel", "TITLE_PANEL").AddComponent<title_script>();
-	}
+	public static GameObject LoadingIcon() { return Obj(null, "loading", typeof(UISprite)).Tagged("LOADING_ICON"); }
 
 	public static GameObject Manager()
 	{
@@ -82,6 +73,40 @@ public static class Panels
 		go.tag = "GameController";
 		go.AddComponent<GameManager>();
 		return go;
+	}
+
+	// The login panel with its nickname input and keyboard.
+	public static void Login()
+	{
+		GameObject input = Prefab("prefabs/gameIdInput");
+		Add<UILabel>(input, "InputLabel");
+		Add<UISprite>(input, "TitleText");
+		Script<gameIdInput>(input);
+
+		GameObject keyboard = Prefab("prefabs/209_engKeyboard");
+		keyboard.AddComponent<engKeyboard>();
+		for (char c = 'a'; c <= 'z'; c++) Add<tk2dSprite>(keyboard, "key_" + c);
+		Add<tk2dSprite>(keyboard, "key_shift");
+
+		GameObject login = Prefab("prefabs/000_Login_Panel", "LOGIN_PANEL");
+		Add<tk2dSprite>(login, "00_titleback");
+		login.AddComponent<login_script>().m_gameIdInput = input.GetComponent<gameIdInput>();
+		Script<login_script>(login);
+	}
+
+	// A sprite collection holding the given sprite names.
+	public static tk2dSpriteCollectionData Sprites(params string[] names)
+	{
+		tk2dSpriteCollectionData data = Prefab("sprites/" + string.Join(",", names)).AddComponent<tk2dSpriteCollectionData>();
+		data.spriteDefinitions = Array.ConvertAll(names, n => new tk2dSpriteDefinition { name = n });
+		return data;
+	}
+
+	public static void Title()
+	{
+		GameObject title = Prefab("prefabs/001_Title_Panel", "TITLE_PANEL");
+		Add<tk2dButton>(title, "00_title_back");
+		Script<title_script>(title).title_text.Collection = Sprites("title_en", "title_jp");
 	}
 
 	// Taps the keys of the engine's on-screen keyboard, then its done key.
@@ -95,63 +120,63 @@ public static class Panels
 	public static GameObject TopPanel()
 	{
 		GameObject top = Prefab("prefabs/100_Top_Panel", "ITEM_TABLE");
-		menu_top script = top.AddComponent<menu_top>();
-		script.gold_Label = Add<UILabel>(top, "gold");
-		script.ruby_Label = Add<UILabel>(top, "ruby");
-		script.level_textmesh = Add<tk2dTextMesh>(top, "level");
-		script.exp_Label = Add<UILabel>(top, "exp");
-		script.expgauge = Add<UISprite>(top, "expgauge");
+		Script<menu_top>(top);
 		return top;
 	}
 
-	// One row of a rank list, as Rank_script's fields point at it.
-	static Rank_script RankRow(GameObject row)
+	// The shop's result popup (011_Popup_Panel).
+	public static GameObject PopupPanel()
 	{
-		Rank_script script = row.AddComponent<Rank_script>();
-		script.back = Add<UISprite>(row, "back");
-		script.star = Add<UISprite>(row, "star");
-		script.userrank = Add<UISprite>(row, "userrank");
-		script.userchar = Add<UISprite>(row, "userchar");
-		script.userpet = Add<UISprite>(row, "userpet");
-		script.userlevel = Add<UILabel>(row, "userlevel");
-		script.username = Add<UILabel>(row, "username");
-		script.userscore = Add<UILabel>(row, "userscore");
-		script.userRanking = Add<UILabel>(row, "userRanking");
-		script.textureImg = Add<UITexture>(row, "textureImg");
-		return script;
+		GameObject popup = Prefab("prefabs/011_Popup_Panel", "POPUP_INFO");
+		Obj(popup, "03_popup_success");
+		Obj(popup, "02_popup_empty");
+		Script<menu_popup>(popup);
+		return popup;
 	}
 
 	// The main menu with its rank list.
-	public static GameObject MainPanel(UIAtlas atlas)
+	public static GameObject MainPanel()
 	{
 		GameObject main = Prefab("Prefabs/002_Main_Panel", "GAME_MAIN");
-		menu_main script = main.AddComponent<menu_main>();
-		script._treasure_text = Add<tk2dTextMesh>(main, "treasure_text");
-		script._treasure_slider = Add<UISprite>(main, "treasure_slider");
-		script.treasure_count = Add<UILabel>(main, "treasure_count");
-		script.rankReset_time = Add<UILabel>(main, "rankReset_time");
-		script.paddle_time = Add<UILabel>(main, "paddle_time");
-		script.paddle_count = Add<UILabel>(main, "paddle_count");
-		script.paddle = Sprite(main, "paddle", atlas);
-		script.hero = Sprite(main, "hero", atlas);
-		script.pet = Add<tk2dSprite>(main, "pet");
-		script.btn_herotext = Sprite(main, "btn_herotext", atlas);
-		script.btn_pettext = Sprite(main, "btn_pettext", atlas);
-		script.btn_starttext = Sprite(main, "btn_starttext", atlas);
-		script.friendsship_icon = Sprite(main, "friendsship_icon", atlas);
-		script.friendsship_Obj = Obj(main, "friendsship_Obj");
-
 		GameObject rank = Obj(main, "02_main_rank_list");
 		Rank_panel panel = rank.AddComponent<Rank_panel>();
-		script.rankPannel = panel;
-		panel.loading = Obj(rank, "loading");
 		panel.mPanel = Add<UIDraggablePanel>(rank, "scroll");
 		panel.mPanel.panel = panel.mPanel.gameObject.AddComponent<UIPanel>();
 		panel.mGrid = Add<UIGrid>(panel.mPanel.gameObject, "grid");
-		panel.Myrank = RankRow(Obj(panel.mGrid.gameObject, "myRanking")).gameObject;
-		GameObject row = Prefab("prefabs/rank_row");
-		RankRow(row);
-		panel.rank_prefabs = row;
+		panel.Myrank = Script<Rank_script>(Obj(panel.mGrid.gameObject, "myRanking")).gameObject;
+		panel.rank_prefabs = Prefab("prefabs/rank_row");
+		Script<Rank_script>(panel.rank_prefabs);
+		Script<Rank_panel>(rank);
+		main.AddComponent<menu_main>().rankPannel = panel;
+		Script<menu_main>(main);
 		return main;
+	}
+
+	// The character panel (004_Charcter_Panel): the hero list, the detail panel and the buy popup.
+	public static void CharacterPanel()
+	{
+		GameObject panel = Prefab("prefabs/004_Charcter_Panel", "GAME_HERO_PANEL");
+		Obj(panel, "chr_levelup_lock");
+		GameObject row = Prefab("prefabs/hero_row");
+		Script<HeroInfo>(Obj(row, "panel"));
+		Obj(panel, "hero_list", typeof(UIGrid)).AddComponent<Hero_List>().hero_prefabs = row;
+		Script<Hero_Detail_Info>(Obj(panel, "20_chr_levelup"));
+		GameObject popup = Obj(panel, "30_chr_popup_panel", typeof(Popup_basic));
+		Obj(popup, "02_popup_chr_buy");
+		Obj(popup, "02_popup_chr_levelup");
+		Add<UISprite>(popup, "02_popup_chr_leveluptext");
+		Script<shop_chr>(panel);
+	}
+
+	// The scene a sub-panel of the menu opens over: the manager, the loading icon and the top bar.
+	// With a top bar made here when the panel under test opens without the main menu.
+	public static GameManager Menu(bool top)
+	{
+		LoadingIcon();
+		Prefab("prefabs/000_Login_Panel", "LOGIN_PANEL");
+		PopupPanel();
+		if (top) UnityEngine.Object.Instantiate(TopPanel());
+		else TopPanel();
+		return Manager().GetComponent<GameManager>();
 	}
 }

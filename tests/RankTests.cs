@@ -9,12 +9,11 @@ public class RankTests : SceneTest
 
 	GameObject Menu()
 	{
-		UIAtlas atlas = Atlas();
 		LoadingIcon();
 		Prefab("prefabs/000_Login_Panel", "LOGIN_PANEL");
 		Manager();
 		GameObject top = (GameObject)UnityEngine.Object.Instantiate(TopPanel());
-		GameObject main = (GameObject)UnityEngine.Object.Instantiate(MainPanel(atlas));
+		GameObject main = (GameObject)UnityEngine.Object.Instantiate(MainPanel());
 		main.GetComponent<menu_main>().Init();
 		return main;
 	}
@@ -34,16 +33,7 @@ public class RankTests : SceneTest
 		Score(server.AddUser("b", "ben", JP), 1500, server.Clock());
 		Score(me, 1200, server.Clock());
 		SaveLoad.instance.Set_PreWeek(netManager.Instance.CalcWeek());
-		GameObject detail = Prefab("prefabs/020_RankInfo_Panel");
-		RankDetailInfo info = detail.AddComponent<RankDetailInfo>();
-		info._texFlag = Add<UITexture>(detail, "flag");
-		info._userLevel = Add<UILabel>(detail, "level");
-		info._userBestScore = Add<UILabel>(detail, "score");
-		info._userNickName = Add<UILabel>(detail, "nick");
-		info._userHero = Add<UISprite>(detail, "hero");
-		info._userPet = Add<UISprite>(detail, "pet");
-		info._shareBtn = Obj(detail, "share");
-		info._FBshareBtn = Obj(detail, "fbshare");
+		Script<RankDetailInfo>(Prefab("prefabs/020_RankInfo_Panel"));
 		Rank_panel rank = Menu().GetComponentInChildren<Rank_panel>();
 
 		RunUntil(() => rank.isLoaded);
@@ -59,7 +49,7 @@ public class RankTests : SceneTest
 		Assert.Equal("anna", shown._userNickName.text.TrimEnd('\0'));
 		Assert.Equal("900", shown._userBestScore.text);
 		Assert.False(shown._shareBtn.activeSelf);
-		Assert.Empty(exceptions);
+		NoErrors();
 	}
 
 	[Fact]
@@ -70,15 +60,7 @@ public class RankTests : SceneTest
 		Score(me, 1200, server.Clock().AddDays(-7));
 		SaveLoad.instance.dailygiftTime = DateTime.Now.AddHours(-25);
 		GameObject weekly = Prefab("prefabs/210_WeeklyPanel");
-		popup_weekly popup = weekly.AddComponent<popup_weekly>();
-		popup.myRewardLabel = Add<UILabel>(weekly, "reward");
-		popup.myChrSpr = Add<UISprite>(weekly, "chr");
-		popup.myPetSpr = Add<UISprite>(weekly, "pet");
-		popup.myLevelLabel = Add<UILabel>(weekly, "level");
-		popup.coinSpr = Add<UISprite>(weekly, "coin");
-		popup.rubySpr = Add<UISprite>(weekly, "ruby");
-		popup.myRankSpr = Add<UISprite>(weekly, "rankSpr");
-		popup.myRankLabel = Add<UILabel>(weekly, "rankLabel");
+		Script<popup_weekly>(weekly);
 		for (int i = 1; i <= 3; i++)
 		{
 			GameObject row = Obj(weekly, "rank" + i);
@@ -104,6 +86,6 @@ public class RankTests : SceneTest
 		RunUntil(() => GameObject.Find("208_DailyPanel") == null && me.Ruby == 101);
 		Assert.Equal(30, SaveLoad.instance.treasure_point);
 		RunUntil(() => netManager.Instance.m_retSaveData == 1);
-		Assert.Empty(exceptions);
+		NoErrors();
 	}
 }

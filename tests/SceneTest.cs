@@ -17,6 +17,11 @@ public abstract class SceneTest : IDisposable
 	{
 		EngineLoop.Reset();
 		Application.logMessageReceived += OnLog;
+		// A fresh player, as a new run of the game would have.
+		typeof(SaveLoad).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		BaseGame.SetSelect_chr(0);
+		BaseGame.SetSelect_pet(0);
+		BaseGame.helper_number = 0;
 	}
 
 	void OnLog(string text, string stackTrace, LogType type)
@@ -63,6 +68,11 @@ public abstract class SceneTest : IDisposable
 		hook(b => done = true);
 		send();
 		RunUntil(() => done);
+	}
+
+	protected void NoErrors()
+	{
+		Assert.True(exceptions.Count == 0 && errors.Count == 0, string.Join("\n", exceptions) + string.Join("\n", errors));
 	}
 
 	// Plays frames until the condition holds, as the engine would; fails after a while.

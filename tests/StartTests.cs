@@ -9,9 +9,9 @@ public class StartTests : SceneTest
 	{
 		GameObject login = Prefab("prefabs/000_Login_Panel", "LOGIN_PANEL");
 		login.transform.localPosition = new Vector3(0, 0, 5);
-		GameObject title = Prefab("prefabs/001_Title_Panel", "TITLE_PANEL");
-		title.transform.localPosition = new Vector3(0, 0, 5);
-		title.AddComponent<title_script>();
+		Title();
+		Resources.Load("prefabs/001_Title_Panel").name = "001_Title_Panel";
+		((GameObject)Resources.Load("prefabs/001_Title_Panel")).transform.localPosition = new Vector3(0, 0, 5);
 		GameManager manager = Manager().GetComponent<GameManager>();
 
 		EngineLoop.Run(1);
@@ -27,6 +27,6 @@ public class StartTests : SceneTest
 		Assert.Equal(new Vector3(0, 0, 5), GameObject.FindGameObjectWithTag("TITLE_PANEL").transform.position);
 		EngineLoop.Run(1);
 		Assert.Equal(Vector3.zero, GameObject.FindGameObjectWithTag("TITLE_PANEL").transform.position);
-		Assert.Empty(exceptions);
+		NoErrors();
 	}
 }
