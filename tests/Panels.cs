@@ -179,4 +179,48 @@ public static class Panels
 		else TopPanel();
 		return Manager().GetComponent<GameManager>();
 	}
+
+	// The item menu (018_Item_Panel) and the panels it opens with: loading and no-paddle.
+	public static void ItemPanel()
+	{
+		GameObject item = Prefab("prefabs/018_Item_Panel");
+		menu_item script = Script<menu_item>(item);
+		foreach (FieldInfo f in typeof(menu_item).GetFields())
+			if (f.Name.EndsWith("_Icon") && f.Name != "select_Icon" && f.Name != "selected_Icon") Script<MenuItem_Icon>((GameObject)f.GetValue(script));
+		script.select_Icon.transform.parent = script.life_Icon.transform;
+		script.selected_Icon.transform.parent = Script<MenuItem_Icon>(Obj(item, "preview")).transform;
+		Add<UISprite>(item, "11_main_start_txt");
+		Add<UIButton>(item, "0_main_item_button").gameObject.AddComponent<UIButtonMessage>().target = item;
+		Add<UISprite>(item, "0_main_item_button_txt");
+		Add<UILabel>(item, "0_main_item_level");
+		Add<tk2dSprite>(item, "0_main_item_skill_img");
+		Add<UILabel>(item, "0_main_item_text_num");
+		Add<tk2dSprite>(item, "0_main_item_text_img");
+		GameObject popup = Obj(item, "100_buyitem_panel");
+		Obj(popup, "18_popup_buy");
+		Obj(popup, "18_popup_levelup");
+		Add<UISprite>(popup, "18_popup_leveluptext");
+		Add<UISprite>(popup, "18_popup_buytext");
+		Script<MenuItem_Icon>(Obj(Obj(item, "BoosterTab"), "2_1", typeof(BoxCollider)));
+
+		Script<menu_loading>(Prefab("prefabs/009_Loading_Panel"));
+		Script<menu_nopaddle>(Prefab("prefabs/013_NoPaddle_Panel", "NO_PADDLE_PANEL"));
+	}
+
+	// The result and level-up panels of the game (205_Result_Panel, 206_Levelup_Panel).
+	public static void ResultPanels()
+	{
+		GameObject result = Prefab("prefabs/205_Result_Panel", "GAME_RESULT_PANEL");
+		Obj(result, "02_result_detail");
+		foreach (string label in new[] { "05_result_best_score", "03_result_score", "05_result_get_level_box_text", "05_result_get_coin", "05_result_get_level" }) Add<UILabel>(result, label);
+		Add<UISprite>(result, "10_result_best_text");
+		Add<UISprite>(result, "10_result_chr");
+		Script<game_result>(result);
+
+		GameObject levelup = Prefab("prefabs/206_Levelup_Panel", "GAME_LEVELUP_PANEL");
+		Add<tk2dTextMesh>(levelup, "01_levelup_value");
+		Add<tk2dTextMesh>(levelup, "06_levelup_giftvalue");
+		Obj(levelup, "05_levelup_effect");
+		levelup.AddComponent<game_levelup>();
+	}
 }
