@@ -4,8 +4,6 @@ using static Panels;
 
 public class CharacterTests : SceneTest
 {
-	GameServer.User user;
-
 	void Open()
 	{
 		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
@@ -17,14 +15,7 @@ public class CharacterTests : SceneTest
 		RunUntil(() => GameObject.Find("hero_14") != null);
 	}
 
-	static void Tap(string obj, string message) { GameObject.Find(obj).SendMessage(message); }
 	static void TapRow(int hero, string message) { GameObject.Find("hero_" + (hero + 1)).transform.Find("panel").SendMessage(message, (object)null); }
-
-	void Saved()
-	{
-		user.Save = null;
-		RunUntil(() => user.Save != null);
-	}
 
 	[Fact]
 	public void BuyLevelUpAndSelectAHero()

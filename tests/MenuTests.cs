@@ -1,41 +1,10 @@
+using System;
 using UnityEngine;
 using Xunit;
 using static Panels;
 
 public class MenuTests : SceneTest
 {
-	GameServer.User user;
-
-	// Logs in and goes from the title to the main menu, as the player does.
-	GameManager MainMenu(int chr = 0, int pet = 0)
-	{
-		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
-		user.Ruby = 12;
-		user.Coin = 10000;
-		SignIn();
-		SaveLoad.instance.Set_LangCode((int)SaveLoad._eCountryCode.jp);
-		SaveLoad.instance.Set_PreWeek(netManager.Instance.CalcWeek());
-		SaveLoad.instance.selectchr = chr;
-		SaveLoad.instance.selectpet = pet;
-		BaseGame.SetSelect_chr(chr);
-		Title();
-		MainPanel();
-		GameManager manager = Menu(false);
-		GameObject.Find("GameManager").SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_TITLE, ChangeModeOption.SUB_MODE.NULL));
-		EngineLoop.Run(3);
-		GameObject.Find("00_title_back").SendMessage("OnMouseUpAsButton");
-		EngineLoop.Run(3);
-		return manager;
-	}
-
-	static void Tap(string obj, string message) { GameObject.Find(obj).SendMessage(message); }
-
-	void Saved()
-	{
-		user.Save = null;
-		RunUntil(() => user.Save != null);
-	}
-
 	[Fact]
 	public void TheTitleLeadsToTheMainMenuWithTheSavedPlayer()
 	{
@@ -88,9 +57,29 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void WithNoPaddleTheStartOpensTheNoPaddlePanel()
+	public void PaddlesRefillOneEvery900SecondsUpToTheMaximum()
+	{
+		MainMenu();
+		menu_main main = GameObject.Find("002_Main_Panel(Clone)").GetComponent<menu_main>();
+		SaveLoad.instance.Set_Paddle(2, false);
+		SaveLoad.instance.timepaddelTime = DateTime.Now.AddSeconds(-1900);
+		EngineLoop.Run(2);
+		Assert.Equal(4, SaveLoad.instance.Get_Paddle());
+		Assert.StartsWith("13:", main.paddle_time.text);
+		Assert.Equal("+4", main.paddle_count.text);
+
+		SaveLoad.instance.timepaddelTime = DateTime.Now.AddSeconds(-9000);
+		EngineLoop.Run(1);
+		Assert.Equal(BaseGame.paddle_Max, SaveLoad.instance.Get_Paddle());
+		Assert.Equal("max", main.paddle_time.text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void WithNoPaddleTheStartOpensTheNoPaddlePanelWhoseOkOpensThePaddleShop()
 	{
 		ItemPanel();
+		ShopWindow();
 		GameManager manager = MainMenu();
 		SaveLoad.instance.Set_Paddle(0, false);
 		Tap("002_Main_Panel(Clone)", "StartButtonClick");
@@ -99,6 +88,35 @@ public class MenuTests : SceneTest
 		Assert.Equal(0f, GameObject.Find("013_NoPaddle_Panel(Clone)").transform.localPosition.x);
 		EngineLoop.Run(120);
 		Assert.NotEqual(ChangeModeOption.MAIN_MODE.MODE_GAME, manager.GetCurMainMode());
+
+		Tap("013_NoPaddle_Panel(Clone)", "Set_NoPaddle_Ok");
+		EngineLoop.Run(3);
+		Assert.Equal(ChangeModeOption.SUB_MODE.SUBMODE_PAD_PANNEL, manager.GetCurSubMode());
+		Assert.Equal(0f, GameObject.Find("paddleTab").transform.localPosition.x);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ATreasureMapOpensABoxWhoseGoldReachesTheServer()
+	{
+		TreasurePanel();
+		MainMenu();
+		SaveLoad.instance.treasure_count = 1;
+		Tap("002_Main_Panel(Clone)", "TreasureButtonClick");
+		EngineLoop.Run(3);
+		Tap("016_Treasure_Panel(Clone)", "Set_Treasure_Lottery");
+		Assert.Equal(0, SaveLoad.instance.treasure_count);
+		Tap("016_Treasure_Panel(Clone)", "Set_Treasure_Box2");
+		Saved();
+		Assert.Contains(user.Coin - 10000, new[] { 1000, 5000, 10000 });
+		Assert.Equal(user.Coin, SaveLoad.instance.Load_Gold());
+		Assert.True(GameObject.Find("2_treasure_selected_item").GetComponent<tk2dSprite>().renderer.enabled);
+
+		Tap("10_treasure_prize", "CloseButtonClick");
+		Assert.NotEqual(0f, GameObject.Find("03_treasure_lottery").transform.localPosition.x);
+		Tap("016_Treasure_Panel(Clone)", "Set_Treasure_Lottery");
+		Assert.NotEqual(0f, GameObject.Find("03_treasure_lottery").transform.localPosition.x);
+		Assert.Equal(0, SaveLoad.instance.treasure_count);
 		NoErrors();
 	}
 }

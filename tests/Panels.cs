@@ -223,4 +223,34 @@ public static class Panels
 		Obj(levelup, "05_levelup_effect");
 		levelup.AddComponent<game_levelup>();
 	}
+
+	// The shop (NewUI/window_shop) with its ruby, gold and paddle tabs.
+	public static ShopWindow ShopWindow()
+	{
+		GameObject shop = Prefab("prefabs/NewUI/window_shop");
+		ShopWindow window = Script<ShopWindow>(shop);
+		window.rubyTab.AddComponent<shop_ruby>();
+		return window;
+	}
+
+	// The treasure map (016_Treasure_Panel) with its lottery and prize popups.
+	public static void TreasurePanel()
+	{
+		GameObject treasure = Prefab("prefabs/016_Treasure_Panel");
+		Obj(treasure, "02_treasure_map");
+		Add<UISprite>(treasure, "09_treasure_lottery_txt");
+		GameObject lottery = Obj(treasure, "03_treasure_lottery", typeof(Popup_basic));
+		Add<tk2dAnimatedSprite>(lottery, "02_treasure_box_Title");
+		for (int i = 1; i < 4; i++)
+		{
+			Add<tk2dAnimatedSprite>(lottery, i + "_treasure_box_btn");
+			Add<tk2dSprite>(lottery, i + "_treasure_item");
+			Add<tk2dSprite>(lottery, i + "_treasure_selected_item");
+			Add<tk2dAnimatedSprite>(lottery, i + "_treasure_box_btn_effect");
+		}
+		GameObject prize = Obj(treasure, "10_treasure_prize", typeof(Popup_basic));
+		Add<tk2dSprite>(prize, "04_tresaure_prize_item");
+		Add<tk2dSprite>(prize, "04_tresaure_prize_item_num");
+		Script<menu_treasure>(treasure);
+	}
 }

@@ -22,6 +22,7 @@ public class ResultTests : SceneTest
 		BaseGame.SetPlayScore(10000);
 		BaseGame.SetPlayBlockBreak(120);
 		BaseGame.SetPlayGold(50);
+		BaseGame.Init();
 		LoadingIcon();
 		Object.Instantiate(TopPanel());
 		ResultPanels();

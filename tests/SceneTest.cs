@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Panels;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -22,6 +23,7 @@ public abstract class SceneTest : IDisposable
 		BaseGame.SetSelect_chr(0);
 		BaseGame.SetSelect_pet(0);
 		BaseGame.helper_number = 0;
+		BaseGame.sound = null;
 	}
 
 	void OnLog(string text, string stackTrace, LogType type)
@@ -68,6 +70,38 @@ public abstract class SceneTest : IDisposable
 		hook(b => done = true);
 		send();
 		RunUntil(() => done);
+	}
+
+	protected GameServer.User user;
+
+	// Logs in and goes from the title to the main menu, as the player does.
+	protected GameManager MainMenu(int chr = 0, int pet = 0)
+	{
+		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
+		user.Ruby = 12;
+		user.Coin = 10000;
+		SignIn();
+		SaveLoad.instance.Set_LangCode((int)SaveLoad._eCountryCode.jp);
+		SaveLoad.instance.Set_PreWeek(netManager.Instance.CalcWeek());
+		SaveLoad.instance.selectchr = chr;
+		SaveLoad.instance.selectpet = pet;
+		BaseGame.SetSelect_chr(chr);
+		Title();
+		MainPanel();
+		GameManager manager = Menu(false);
+		GameObject.Find("GameManager").SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_TITLE, ChangeModeOption.SUB_MODE.NULL));
+		EngineLoop.Run(3);
+		GameObject.Find("00_title_back").SendMessage("OnMouseUpAsButton");
+		RunUntil(() => BaseGame.rank_panel != null && BaseGame.rank_panel.isLoaded);
+		return manager;
+	}
+
+	protected static void Tap(string obj, string message) { GameObject.Find(obj).SendMessage(message); }
+
+	protected void Saved()
+	{
+		user.Save = null;
+		RunUntil(() => user.Save != null);
 	}
 
 	protected void NoErrors()
