@@ -253,4 +253,26 @@ public static class Panels
 		Add<tk2dSprite>(prize, "04_tresaure_prize_item_num");
 		Script<menu_treasure>(treasure);
 	}
+
+	// The options (007_Option_Panel) with the language buttons and the how-to popup.
+	public static void OptionPanel()
+	{
+		GameObject option = Prefab("prefabs/007_Option_Panel");
+		foreach (string name in new[] { "howTopic", "howToImg", "howToNextTxt" }) Add<tk2dSprite>(option, name);
+		foreach (string lang in new[] { "kr", "jp", "us", "du", "fr", "ru" }) Add<tk2dSprite>(option, "08_lang_" + lang + "_cursor").gameObject.AddComponent<tk2dButton>();
+		Add<tk2dTextMesh>(option, "09_option_app_version");
+		Add<tk2dButton>(option, "30_option_exit");
+		Script<menu_option>(option).howTo.AddComponent<Popup_basic>();
+	}
+
+	// The popups of the start and the menu: notice, review, update, exit and Google Play Games.
+	public static void Popups()
+	{
+		GameObject notice = Prefab("prefabs/220_Notice_panel");
+		Script<notice>(notice).main.SetActive(false);
+		Script<popup_review>(Prefab("prefabs/00_Review_Panel"));
+		Prefab("prefabs/201_UpdatePanel").AddComponent<popup_update>();
+		Prefab("prefabs/211_ExitPanel").AddComponent<popup_exit>();
+		Prefab("prefabs/207_gpgs_panel").AddComponent<gpgsPanel>();
+	}
 }

@@ -37,6 +37,7 @@ public class ResultTests : SceneTest
 		Assert.Equal(total.ToString("###,###,###,##0"), GameObject.Find("03_result_score").GetComponent<UILabel>().text);
 		Assert.Equal(2, save.Get_Level());
 		Assert.Equal(BaseGame.paddle_Max, save.Get_Paddle());
+		Assert.Contains("Social.ReportScore " + total + " LEADERBOARD_ID", log);
 		RunUntil(() => user.Save != null);
 		Assert.Equal(total, server.Scores[0].Value);
 		Assert.Equal(10 + 1, user.Ruby);
