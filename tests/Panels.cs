@@ -233,6 +233,15 @@ public static class Panels
 		return window;
 	}
 
+	// A cell of a shop tab, with its price and label sprites named per language.
+	public static shop_item ShopCell(GameObject parent, string name)
+	{
+		shop_item cell = Script<shop_item>(Obj(parent, name));
+		cell.buy_price_string = name + "_price_{0}";
+		cell.buy_text_string = name + "_text_{0}";
+		return cell;
+	}
+
 	// The treasure map (016_Treasure_Panel) with its lottery and prize popups.
 	public static void TreasurePanel()
 	{
@@ -274,5 +283,111 @@ public static class Panels
 		Prefab("prefabs/201_UpdatePanel").AddComponent<popup_update>();
 		Prefab("prefabs/211_ExitPanel").AddComponent<popup_exit>();
 		Prefab("prefabs/207_gpgs_panel").AddComponent<gpgsPanel>();
+	}
+
+	static GameObject Collides(this GameObject go, string tag = null)
+	{
+		go.AddComponent<Collider>();
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	// The game: GameControl, the game panel (board, paddle, balls, walls, effects and the in-game
+	// popups), the pause panel, the start animation, the effect manager, result and level-up.
+	public static void Game()
+	{
+		Prefab("prefabs/GameControl").AddComponent<GameControl>();
+		ResultPanels();
+		TopPanel();
+		Prefab("prefabs/game_startani_ready", "GAME_START_ANI_READY").AddComponent<tk2dAnimatedSprite>();
+		GameObject effect = Prefab("prefabs/effect");
+		effect.AddComponent<tk2dAnimatedSprite>();
+		Prefab("prefabs/GameEffect_Manager").AddComponent<effect_sprite>().Effect_Prefabs = effect;
+		GameObject pause = Prefab("prefabs/203_Pause_Panel", "GAME_PAUSE_PANEL");
+		Add<tk2dButton>(pause, "03_pause_exit").messageName = "Set_MainMenu";
+		Add<tk2dButton>(pause, "01_pause_resume").messageName = "Set_Continue";
+
+		GameObject game = Prefab("prefabs/200_Game_Panel", "GAME_PANEL");
+		GameObject block = Prefab("prefabs/block");
+		block.AddComponent<block_script>();
+		block.AddComponent<tk2dAnimatedSprite>();
+		block.Collides("block_obj");
+		GameObject item = Prefab("prefabs/item");
+		item.AddComponent<item_script>();
+		item.AddComponent<tk2dAnimatedSprite>();
+		item.Collides();
+		Add<tk2dSprite>(item, "item_effect");
+		Add<tk2dAnimatedSprite>(item, "item_ani_effect");
+		GameObject board = Obj(game, "BoardControl");
+		board.transform.localScale = new Vector3(650, 1000, 1);
+		BoardControl boardControl = board.AddComponent<BoardControl>();
+		boardControl.Block_List[0] = block;
+		boardControl.Item_Prefabs = item;
+		boardControl.ParentGameObject = Obj(game, "tiles");
+
+		GameObject bar = Obj(game, "mover_bar", typeof(tk2dAnimatedSprite));
+		bar.transform.localPosition = new Vector3(0, -400, 0);
+		bar.Collides();
+		bar.AddComponent<bar_script>();
+		foreach (string name in new[] { "getCoinEff", "continueEff", "mover_body", "01_warning_effect0", "20_bonus_effect", "30_bonus_shoot_effect", "1up_effect", "00_combo_panel", "00_wave_panel", "mover_lazer", "0_mover_gune", "1_mover_gune", "worm_ani" }) Add<tk2dAnimatedSprite>(game, name);
+		foreach (string name in new[] { "RevivalCount", "03_warning_Count", "03_score_value", "01_gold_value", "00_wave_value", "05_hp_value", "ShowTimeNum", "shieldRemainTime" }) Add<tk2dTextMesh>(game, name);
+		foreach (string name in new[] { "mover_bar_effect0", "01_die_petsprite", "10_showtime_effect", "00_warning_back", "warning_effect", "02_warning_effect1", "00_wave_img", "05_item_life_level", "05_chr_life_level", "hp_background", "hp_foreground", "03_game_effect_glass", "01_wave_bonus_score" }) Add<tk2dSprite>(game, name);
+		foreach (string name in new[] { "mover_effect1", "mover_effect2", "01_ready_shdow", "ready_shadow_big", "ready_shadow_small", "05_background_light1", "06_background_light2", "07_background_light3", "08_background_light4" }) Add<MeshRenderer>(game, name);
+		foreach (string name in new[] { "mover_other", "11_die_action", "05_game_life_effect", "12_game_item_btn", "02_gune_collider" }) Obj(game, name);
+		for (int i = 0; i < 10; i++)
+		{
+			Add<tk2dTextMesh>(game, (10 + i) + "_addscore_text");
+			Add<tk2dTextMesh>(game, (10 + i) + "_combo_text");
+		}
+		for (int i = 1; i <= 8; i++)
+		{
+			Add<tk2dSprite>(game, "0" + i + "_alphabet");
+			Add<tk2dAnimatedSprite>(game, "0" + i + "_alphabet_effect");
+		}
+		for (int i = 0; i < 7; i++) Add<tk2dSprite>(game, "01_combo_effect" + i);
+		for (int i = 1; i <= 5; i++) Obj(game, "05_background_layer" + i);
+		Obj(game, "mover_magnetcollider", typeof(BoxCollider));
+		Add<UISlider>(game, "05_hp_progress");
+		Add<UISprite>(game, "02_wave_bonus_icon");
+		GameObject pet = Add<tk2dSprite>(game, "mover_pet").gameObject;
+		pet.AddComponent<pet_moving_script>();
+		Add<tk2dAnimatedSprite>(pet, "moverpet_animation");
+		Obj(game, "helper", typeof(pet_script), typeof(tk2dAnimatedSprite));
+		Obj(game, "wall_warning", typeof(warningwall_script), typeof(MeshRenderer));
+		Obj(game, "wall_bottom").Collides();
+		Script<shild_script>(Obj(game, "wall_shild").Collides());
+		Obj(game, "00_game_background", typeof(background_script));
+		Obj(game, "13_wave_bonus", typeof(wavebonus_script));
+		Obj(game, "combo", typeof(combopanel_script));
+		Obj(game, "01_gune_animation", typeof(gune_script), typeof(tk2dAnimatedSprite));
+		Add<tk2dButton>(game, "20_item_button");
+		Add<tk2dSprite>(game, "04_pause_button").gameObject.AddComponent<tk2dButton>().messageName = "Set_Pause";
+		Script<showtimebtn_script>(Add<tk2dSprite>(game, "17_BtnShowTime").gameObject);
+		GameObject bullet = Prefab("prefabs/bullet");
+		bullet.AddComponent<bullet_script>();
+		padgune_script gune = Obj(game, "padgune", typeof(padgune_script)).GetComponent<padgune_script>();
+		gune.bullet_prefabs = bullet;
+		gune.bullet_parent = Obj(game, "bullets");
+		GameObject shot = Prefab("prefabs/lazershot");
+		shot.AddComponent<lazershot_script>();
+		lazer_script lazer = Obj(game, "lazer", typeof(lazer_script)).GetComponent<lazer_script>();
+		lazer.lazer_prefabs = shot;
+		lazer.lazer_parent = Obj(game, "lazers");
+		GameObject ready = Obj(game, "00_mover_ready", typeof(tk2dAnimatedSprite));
+		ready.AddComponent<bar_ready_script>().path_jump_parent = Obj(ready, "path");
+		Obj(ready.GetComponent<bar_ready_script>().path_jump_parent, "p1");
+		Script<touch_script>(Obj(game, "BaseTouch")).bar_ui = Obj(game, "bar_ui").transform;
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject ball = Obj(game, "ball_" + i, typeof(tk2dSprite), typeof(Rigidbody)).Collides("ball_obj");
+			GameObject particle = Obj(ball, "particle", typeof(ParticleEmitter), typeof(MeshRenderer));
+			particle.GetComponent<MeshRenderer>().material = new Material(Shader.Find("Particles/Additive"));
+			ball.AddComponent<ball_script>().particle = particle;
+		}
+		Script<revival_popup>(Obj(game, "16_1up_popup_panel"));
+		Obj(game, "18_popup_empty", typeof(notenough_ruby));
+		GameObject ruby = Obj(game, "19_Ruby_Panel");
+		for (int i = 1; i <= 5; i++) ShopCell(ruby, "cell_ruby" + i);
+		Script<Gameruby>(ruby);
 	}
 }

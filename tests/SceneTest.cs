@@ -64,7 +64,7 @@ public abstract class SceneTest : IDisposable
 	}
 
 	// Sends one request through netManager and plays frames until its reply has been handled.
-	protected static void Request(Action send, Action<netManager.delegateReceiveBuff> hook)
+	protected void Request(Action send, Action<netManager.delegateReceiveBuff> hook)
 	{
 		bool done = false;
 		hook(b => done = true);
@@ -110,9 +110,9 @@ public abstract class SceneTest : IDisposable
 	}
 
 	// Plays frames until the condition holds, as the engine would; fails after a while.
-	protected static void RunUntil(Func<bool> condition)
+	protected void RunUntil(Func<bool> condition)
 	{
-		Assert.True(EngineLoop.RunUntil(condition, 3000), "timed out");
+		Assert.True(EngineLoop.RunUntil(condition, 3000), "timed out\n" + string.Join("\n", exceptions) + string.Join("\n", errors));
 	}
 
 }

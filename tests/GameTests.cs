@@ -1,0 +1,79 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Panels;
+
+public class GameTests : SceneTest
+{
+	GameManager manager;
+
+	// Logs in and starts a round as the loading panel does, then plays until the ready animation
+	// has handed over to the game.
+	void Play()
+	{
+		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
+		user.Ruby = 10;
+		SignIn();
+		Game();
+		manager = Menu(false);
+		EngineLoop.Run(2);
+		GameObject.Find("GameManager").SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_GAME, ChangeModeOption.SUB_MODE.NULL));
+		RunUntil(() => BaseGame.game_state == GAME_STATE.GAME);
+	}
+
+	static void Hit(GameObject target, GameObject by)
+	{
+		target.SendMessage("OnCollisionEnter", new Collision { gameObject = by });
+	}
+
+	static PlayingTile[] Tiles(BLOCK_KIND kind)
+	{
+		return BoardControl.PlayingTiles.Where(t => t.blockScript.Get_Active() && t.blockScript.MyType == kind).ToArray();
+	}
+
+	[Fact]
+	public void APlayedWaveBreaksBlocksDropsItemsAndLoadsTheNext()
+	{
+		Play();
+		Assert.Equal(46, BoardControl.PlayingTiles.Count);
+		Assert.Equal(11, Tiles(BLOCK_KIND.TWOBLOCK).Length);
+		Assert.Equal(2, Tiles(BLOCK_KIND.NOBREAK).Length);
+
+		Input.Touch(new Vector3(Screen.width * 0.75f, 100, 0), true);
+		EngineLoop.Run(1);
+		Assert.Equal(650 * 0.25f, bar_script.obj_player.localPosition.x, 3);
+		ball_script ball = GameObject.Find("ball_1").GetComponent<ball_script>();
+		Assert.True(ball.Get_ActiveLink());
+		Input.Touch(new Vector3(Screen.width * 0.75f, 100, 0), false);
+		EngineLoop.Run(1);
+		Assert.False(ball.Get_ActiveLink());
+
+		PlayingTile blue = Tiles(BLOCK_KIND.BLUE)[0];
+		Hit(blue.Tile, ball.gameObject);
+		Assert.False(blue.blockScript.Get_Active());
+		int block = 40 + DataManager.instance.get_SubSkill5_value(1);
+		Assert.Equal(block, BaseGame.GetPlayScore());
+		PlayingTile red = Tiles(BLOCK_KIND.RED)[0];
+		Hit(red.Tile, ball.gameObject);
+		Assert.Equal(block + block + 2 * 20 + (int)DataManager.instance.Get_PetStat(0, 1), BaseGame.GetPlayScore());
+
+		PlayingTile two = Tiles(BLOCK_KIND.TWOBLOCK)[0];
+		Hit(two.Tile, ball.gameObject);
+		Assert.Equal(BLOCK_KIND.ONEBLOCK, two.blockScript.MyType);
+
+		PlayingTile large = BoardControl.PlayingTiles.First(t => t.Tile.transform.localPosition.x == GridPositions.GetVector(2, 5).x && t.blockScript.Wave == 1 && t.blockScript.MyType == BLOCK_KIND.ONEBLOCK);
+		Hit(large.Tile, ball.gameObject);
+		item_script drop = GameObject.Find("tiles").GetComponentsInChildren<item_script>().Single(i => i.Get_Active() && i.itemtype == ITEM_KIND.LARGE);
+		drop.SendMessage("OnTriggerEnter", GameObject.Find("mover_bar").GetComponent<Collider>());
+		tk2dAnimatedSprite head = GameObject.Find("mover_bar").GetComponent<tk2dAnimatedSprite>();
+		Assert.Equal(head.GetClipIdByName("chr1_head_large_0"), head.clipId);
+
+		foreach (PlayingTile tile in BoardControl.PlayingTiles.ToArray())
+			if (tile.blockScript.Get_Active() && tile.blockScript.MyType != BLOCK_KIND.NOBREAK) Hit(tile.Tile, ball.gameObject);
+		foreach (PlayingTile tile in BoardControl.PlayingTiles.ToArray())
+			if (tile.blockScript.Get_Active() && tile.blockScript.MyType != BLOCK_KIND.NOBREAK) Hit(tile.Tile, ball.gameObject);
+		Assert.Equal(2, BaseGame.GetPlaywavelevel());
+		Assert.Equal(46, BoardControl.PlayingTiles.Count(t => t.blockScript.Wave == 2));
+		NoErrors();
+	}
+}
