@@ -76,4 +76,81 @@ public class GameTests : SceneTest
 		Assert.Equal(46, BoardControl.PlayingTiles.Count(t => t.blockScript.Wave == 2));
 		NoErrors();
 	}
+
+	[Fact]
+	public void PauseStopsPlayContinueResumesAndQuitEndsTheRoundToTheMainMenu()
+	{
+		Title();
+		MainPanel();
+		Play();
+		Tap("04_pause_button", "OnMouseUpAsButton");
+		Assert.True(BaseGame.isPause);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0f, GameObject.Find("203_Pause_Panel(Clone)").transform.localPosition.x);
+		float played = GameObject.Find("GameControl(Clone)").GetComponent<GameControl>().playTime;
+		EngineLoop.Run(30);
+		Assert.Equal(played, GameObject.Find("GameControl(Clone)").GetComponent<GameControl>().playTime);
+
+		Tap("01_pause_resume", "OnMouseUpAsButton");
+		Assert.False(BaseGame.isPause);
+		RunUntil(() => Time.timeScale == 1f);
+		EngineLoop.Run(2);
+		Assert.True(GameObject.Find("GameControl(Clone)").GetComponent<GameControl>().playTime > played);
+
+		Tap("04_pause_button", "OnMouseUpAsButton");
+		Tap("03_pause_exit", "OnMouseUpAsButton");
+		Assert.Equal(GAME_STATE.GAMERESULT, BaseGame.game_state);
+		Assert.Equal(0f, GameObject.FindGameObjectWithTag("GAME_RESULT_PANEL").transform.localPosition.x);
+		Saved();
+		Tap("205_Result_Panel(Clone)", "OKButtonClick");
+		RunUntil(() => manager.GetCurSubMode() == ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU && GameObject.Find("002_Main_Panel(Clone)") != null);
+		Assert.Equal(ChangeModeOption.MAIN_MODE.MODE_TITLE, manager.GetCurMainMode());
+		NoErrors();
+	}
+
+	// Drops the ball into the bottom wall until the round ends.
+	void LoseBalls()
+	{
+		GameObject ball = GameObject.Find("ball_1"), bottom = GameObject.Find("wall_bottom");
+		while (BaseGame.game_state != GAME_STATE.GAMEEND)
+		{
+			RunUntil(() => BaseGame.game_state == GAME_STATE.GAME);
+			Hit(ball, bottom);
+		}
+	}
+
+	[Fact]
+	public void WhenTheLifeRunsOutSevenRubiesReviveAndNoEndsTheRound()
+	{
+		Play();
+		LoseBalls();
+		Assert.Equal(0f, GameObject.Find("16_1up_popup_panel").transform.localPosition.x);
+		Tap("16_1up_popup_panel", "OK");
+		Saved();
+		RunUntil(() => BaseGame.game_state == GAME_STATE.GAME && Time.timeScale == 1f);
+		Assert.Equal(10 - 7, user.Ruby);
+		Assert.Equal(10 - 7, SaveLoad.instance.Load_Ruby());
+
+		LoseBalls();
+		RunUntil(() => BaseGame.game_state == GAME_STATE.GAMERESULT);
+		Assert.Equal(0f, GameObject.FindGameObjectWithTag("GAME_RESULT_PANEL").transform.localPosition.x);
+		NoErrors();
+	}
+
+	[Fact]
+	public void WithTooFewRubiesTheRevivalShowsNotEnoughRubyAndNoGoesToTheResult()
+	{
+		Play();
+		SaveLoad.instance.Save_Ruby(6);
+		LoseBalls();
+		Tap("16_1up_popup_panel", "OK");
+		Assert.Equal(0f, GameObject.Find("18_popup_empty").transform.localPosition.x);
+		Assert.Equal(6, SaveLoad.instance.Load_Ruby());
+
+		Tap("18_popup_empty", "OutSide");
+		Tap("16_1up_popup_panel", "Exit");
+		RunUntil(() => BaseGame.game_state == GAME_STATE.GAMERESULT);
+		Assert.Equal(10, user.Ruby);
+		NoErrors();
+	}
 }

@@ -24,6 +24,9 @@ public abstract class SceneTest : IDisposable
 		BaseGame.SetSelect_pet(0);
 		BaseGame.helper_number = 0;
 		BaseGame.sound = null;
+		BaseGame.game_state = GAME_STATE.NULL;
+		BoardControl.PlayingTiles = null;
+		BoardControl.EmptyTiles = null;
 	}
 
 	void OnLog(string text, string stackTrace, LogType type)
