@@ -390,4 +390,29 @@ public static class Panels
 		for (int i = 1; i <= 5; i++) ShopCell(ruby, "cell_ruby" + i);
 		Script<Gameruby>(ruby);
 	}
+
+	// The pet panel (014_Pet_Panel): the owned pets, the collection, the detail panel and the
+	// hatch result.
+	public static void PetPanel()
+	{
+		GameObject panel = Prefab("prefabs/014_Pet_Panel", "GAME_PET_PANEL");
+		GameObject row = Prefab("prefabs/pet_row");
+		Script<pet_list_info>(Obj(row, "panel"));
+		GameObject scroll = Obj(panel, "scroll", typeof(UIDraggablePanel));
+		Obj(scroll, "list", typeof(UIGrid)).AddComponent<pet_MyList>().pet_prefabs = row;
+		for (int i = 1; i <= 3; i++)
+		{
+			pet_item item = Obj(panel, "pet_item" + i).AddComponent<pet_item>();
+			item._index = i;
+			item._PetSpr = Add<UISprite>(item.gameObject, "pet");
+			item._PetSpr.gameObject.AddComponent<TweenPosition>().gameObject.AddComponent<BoxCollider>();
+			Script<pet_item>(item.gameObject);
+		}
+		Script<Pet_Detail_Info>(Obj(panel, "40_pet_levelup"));
+		GameObject result = Obj(panel, "hatch_result");
+		Add<tk2dSprite>(result, "04_text_new");
+		Add<tk2dSprite>(result, "04_text_upgrade");
+		Script<Pet_Hatch_result>(result);
+		panel.AddComponent<shop_pet>().hatchResult = result.GetComponent<Pet_Hatch_result>();
+	}
 }

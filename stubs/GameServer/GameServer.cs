@@ -43,6 +43,7 @@ public sealed class GameServer : IDisposable
 	static readonly int[] s_padRuby = { 5, 11, 24, 65, 150 };
 	static readonly int[] s_goldRuby = { 10, 55, 120, 400, 750 };
 	static readonly int[] s_goldCoin = { 10000, 55000, 120000, 400000, 750000 };
+	static readonly int[] s_eggRuby = { 10, 20, 50, 30 };
 
 	readonly TcpListener m_listener;
 	readonly object m_lock = new object();
@@ -323,6 +324,8 @@ public sealed class GameServer : IDisposable
 		}
 		else if (code == 7008) ruby = 7;
 		else if (code > 7000 && code <= 7009) coin = data.Get_ItemPrice(code == 7009 ? 7 : code - 7001);
+		else if (code >= 8000 && code <= 8003) ruby = s_eggRuby[code - 8000];
+		else if (code >= 9000 && code < 11100) coin = 2000 * (code % 100);
 		else if (group == 12 || group == 13) coin = data.Get_skillPrice(0, rest);
 		else if (group == 14) coin = data.Get_skillPrice(3, rest);
 		else if (group >= 15 && group <= 22) coin = data.Get_skillPrice(4, rest);
