@@ -229,7 +229,14 @@ public static class Panels
 	{
 		GameObject shop = Prefab("prefabs/NewUI/window_shop");
 		ShopWindow window = Script<ShopWindow>(shop);
-		window.rubyTab.AddComponent<shop_ruby>();
+		for (int i = 1; i <= 5; i++) ShopCell(window.rubyTab, "cell_ruby" + i).item_Value = new[] { 10, 50, 100, 300, 500 }[i - 1];
+		Script<shop_ruby>(window.rubyTab);
+		Script<shop_pad>(window.paddleTab);
+		Script<shop_gold>(window.goldTab);
+		GameObject buy = Obj(shop, "100_buy_panel");
+		GameObject popup = Obj(buy, "05_popup_buy");
+		Add<UIButtonMessage>(popup, "ButtonNo");
+		Add<UIButtonMessage>(popup, "ButtonYes");
 		return window;
 	}
 
