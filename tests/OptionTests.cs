@@ -29,6 +29,11 @@ public class OptionTests : SceneTest
 		Assert.True(FB.IsLoggedIn);
 		Tap("007_Option_Panel(Clone)", "Set_FacebookLogin");
 		Assert.False(FB.IsLoggedIn);
+		Tap("007_Option_Panel(Clone)", "viewHowTo");
+		Assert.Equal(10f, GameObject.Find("howTo").transform.localPosition.x);
+		Tap("007_Option_Panel(Clone)", "nextHelp");
+		Assert.False(GameObject.Find("howTopic").GetComponent<tk2dSprite>().renderer.enabled);
+		Tap("howTo", "CloseButtonClick");
 
 		Tap("007_Option_Panel(Clone)", "CloseButtonClick");
 		Saved();

@@ -13,7 +13,7 @@ public class PetTests : SceneTest
 		MainMenu();
 		Tap("002_Main_Panel(Clone)", "PetButtonClick");
 		RunUntil(() => GameObject.Find("pet_1") != null);
-		Assert.Equal(1, GameObject.Find("list").transform.childCount);
+		Assert.Single(GameObject.Find("list").GetComponentsInChildren<pet_list_info>());
 
 		Tap("014_Pet_Panel(Clone)", "Set_Hatch_R");
 		Saved();

@@ -29,4 +29,16 @@ public class StartTests : SceneTest
 		Assert.Equal(Vector3.zero, GameObject.FindGameObjectWithTag("TITLE_PANEL").transform.position);
 		NoErrors();
 	}
+
+	[Fact]
+	public void TheSplashScreensLoadTheNextScenes()
+	{
+		Obj(null, "splash", typeof(ralratia_splash_script));
+		Obj(null, "logo", typeof(lormelin_slash_script));
+		EngineLoop.Run(1);
+		Assert.Contains("Application.LoadLevel 2", log);
+		Assert.DoesNotContain("Application.LoadLevelAsync 1", log);
+		EngineLoop.Run(100);
+		Assert.Contains("Application.LoadLevelAsync 1", log);
+	}
 }

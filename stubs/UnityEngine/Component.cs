@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 
 		public Vector3 position
 		{
@@ -100,9 +99,6 @@ namespace UnityEngine
 			m_parent = value;
 			if (value != null) value.m_children.Add(this);
 		}
-
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 
 		// A direct child by name, or a path of names separated by '/'; inactive children count.
 		public Transform Find(string name)
@@ -172,12 +168,6 @@ namespace UnityEngine
 			EngineLoop.s_coroutines.Add(co);
 			EngineLoop.Step(co);
 			return co;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in EngineLoop.s_coroutines)
-				if (co.m_owner == this) co.m_done = true;
 		}
 
 		public void Invoke(string methodName, float time)

@@ -1,6 +1,6 @@
 // Stand-in for the loop Unity runs around the game's scripts: Awake and OnEnable when an object
-// comes to life, then each frame Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate and the
-// end-of-frame Destroy. Time is simulated at 60 frames a second. The host (the start, a test) calls
+// comes to life, then each frame Start, FixedUpdate, Update, coroutines, Invoke and the end-of-frame
+// Destroy. Time is simulated at 60 frames a second. The host (the start, a test) calls
 // Run or RunUntil to play frames, and Reset for an empty scene.
 using System;
 using System.Collections;
@@ -93,7 +93,6 @@ namespace UnityEngine
 				s_invokes.Remove(inv);
 				if (Live(inv.m_target)) Call(inv.m_target, inv.m_method);
 			}
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_started && Live(mb)) Call(mb, "LateUpdate");
 			Input.EndFrame();
 			while (s_destroyQueue.Count > 0)
 			{
@@ -170,7 +169,7 @@ namespace UnityEngine
 			if (go == null)
 			{
 				Component c = (Component)o;
-				if (c is MonoBehaviour) { Call((MonoBehaviour)c, "OnDisable"); Call((MonoBehaviour)c, "OnDestroy"); StopCoroutines((MonoBehaviour)c); }
+				if (c is MonoBehaviour) { Call((MonoBehaviour)c, "OnDisable"); StopCoroutines((MonoBehaviour)c); }
 				c.m_bDestroyed = true;
 				c.gameObject.m_components.Remove(c);
 				return;
@@ -180,7 +179,6 @@ namespace UnityEngine
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && go.activeInHierarchy && mb.m_enabled) Call(mb, "OnDisable");
-				if (mb != null && mb.m_awake) Call(mb, "OnDestroy");
 				if (mb != null) StopCoroutines(mb);
 				c.m_bDestroyed = true;
 			}

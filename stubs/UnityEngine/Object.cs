@@ -93,7 +93,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_tag; } set { m_tag = value; } }
-		public int layer { get; set; }
 		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy
 		{
@@ -161,8 +160,6 @@ namespace UnityEngine
 			m_active = value;
 			if (inScene && was != activeInHierarchy) EngineLoop.ActiveChanged(this, !was);
 		}
-
-		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		public void SendMessage(string methodName) { Messenger.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Messenger.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
@@ -273,7 +270,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(original.name);
 			copy.tag = original.tag;
-			copy.layer = original.layer;
 			copy.m_active = original.m_active;
 			map[original] = copy;
 			map[original.transform] = copy.transform;
