@@ -6,10 +6,7 @@ public class CharacterTests : SceneTest
 {
 	void Open()
 	{
-		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
-		user.Ruby = 100;
-		user.Coin = 10000;
-		SignIn();
+		Player(100, 10000);
 		CharacterPanel();
 		Menu(true).Set_Chracter();
 		RunUntil(() => GameObject.Find("hero_14") != null);

@@ -11,9 +11,7 @@ public class GameTests : SceneTest
 	// has handed over to the game.
 	void Play()
 	{
-		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
-		user.Ruby = 10;
-		SignIn();
+		Player(10, 0);
 		Game();
 		manager = Menu(false);
 		EngineLoop.Run(2);

@@ -7,10 +7,7 @@ public class ResultTests : SceneTest
 	[Fact]
 	public void TheResultAddsHeroAndPetBonusesRegistersTheScoreAndLevelsUp()
 	{
-		GameServer.User user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
-		user.Ruby = 10;
-		user.Coin = 1000;
-		SignIn();
+		Player(10, 1000);
 		SaveLoad save = SaveLoad.instance;
 		save.selectchr = 1;
 		save.selectpet = 4;

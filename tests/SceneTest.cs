@@ -77,13 +77,19 @@ public abstract class SceneTest : IDisposable
 
 	protected GameServer.User user;
 
+	// A player the server knows, with these balances, logged in.
+	protected void Player(int ruby, int coin)
+	{
+		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
+		user.Ruby = ruby;
+		user.Coin = coin;
+		SignIn();
+	}
+
 	// Logs in and goes from the title to the main menu, as the player does.
 	protected GameManager MainMenu(int chr = 0, int pet = 0)
 	{
-		user = Server().AddUser(androidMng.Instance.Get_UDID(), "player", 1);
-		user.Ruby = 12;
-		user.Coin = 10000;
-		SignIn();
+		Player(12, 10000);
 		SaveLoad.instance.Set_LangCode((int)SaveLoad._eCountryCode.jp);
 		SaveLoad.instance.Set_PreWeek(netManager.Instance.CalcWeek());
 		SaveLoad.instance.selectchr = chr;

@@ -10,7 +10,6 @@ public class StartTests : SceneTest
 		GameObject login = Prefab("prefabs/000_Login_Panel", "LOGIN_PANEL");
 		login.transform.localPosition = new Vector3(0, 0, 5);
 		Title();
-		Resources.Load("prefabs/001_Title_Panel").name = "001_Title_Panel";
 		((GameObject)Resources.Load("prefabs/001_Title_Panel")).transform.localPosition = new Vector3(0, 0, 5);
 		GameManager manager = Manager().GetComponent<GameManager>();
 

@@ -251,8 +251,7 @@ public sealed class GameServer : IDisposable
 			}
 			case 2018: // LoginUserNew2
 			{
-				string udid = Text(r, 50);
-				User user = Users.Find(u => u.Udid == udid);
+				User user = FindUser(Text(r, 50));
 				w.Write(user == null ? 0 : 1);
 				w.Write(user == null ? 0L : user.Id);
 				foreach (int v in user == null ? new int[6] : new int[] { user.Country, user.Ruby, user.Coin, user.Pet, user.Char, user.Level }) w.Write(v);
