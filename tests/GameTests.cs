@@ -16,7 +16,7 @@ public class GameTests : SceneTest
 		manager = Menu(false);
 		EngineLoop.Run(2);
 		GameObject.Find("GameManager").SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_GAME, ChangeModeOption.SUB_MODE.NULL));
-		RunUntil(() => BaseGame.game_state == GAME_STATE.GAME);
+		RunUntil(() => BaseGame.game_state == GAME_STATE.GAME && !GameObject.Find("00_mover_ready").renderer.enabled);
 	}
 
 	static void Hit(GameObject target, GameObject by)
