@@ -1,17 +1,27 @@
-// The start. Unity hosts the game: this does Unity's part for the main scene, which holds one
-// object, "GameManager" (tag GameController), then plays two seconds of frames. The game boots and
-// enters the login mode; the prefabs are engine scenes and are not written, so the run goes as far
-// as the first panel it would open, and the log says which one.
+// The start. Unity hosts the game: this does Unity's part for the main scene, the object
+// "GameManager" (tag GameController), with the loading icon and the login panel (Panels.cs). It
+// starts the game server's stand-in on this machine and points the "server" setting at it, then
+// plays frames until the login shows the nickname input of a new player, or ten seconds have passed.
+using System.Reflection;
 using UnityEngine;
+using static Panels;
 
 static class Program
 {
 	static void Main()
 	{
-		GameObject manager = new GameObject("GameManager");
-		manager.tag = "GameController";
-		manager.AddComponent<GameManager>();
-		EngineLoop.Run(120);
-		Debug.Log("frames played: " + Time.frameCount);
+		using (GameServer server = new GameServer())
+		{
+			Resources.Add("server", new TextAsset(System.Text.Encoding.ASCII.GetBytes("localhost:" + server.Port), "server"));
+			LoadingIcon();
+			Login();
+			Manager();
+			EngineLoop.RunUntil(() => GameObject.Find("idIputPanel") != null, 600);
+			login_script login = GameObject.FindGameObjectWithTag("LOGIN_PANEL").GetComponent<login_script>();
+			object step = typeof(login_script).GetField("nLoginProcess", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(login);
+			Debug.Log("frames played: " + Time.frameCount);
+			Debug.Log("notice checked: " + login.bRecvCheckNotify + " (server version " + netManager.Instance.m_iServerVersion + ", this client " + netManager.m_iCurVersion + ")");
+			Debug.Log("login step: " + step + ", nickname input shown: " + (GameObject.Find("idIputPanel") != null));
+		}
 	}
 }
