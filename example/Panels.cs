@@ -336,7 +336,11 @@ public static class Panels
 		bar.transform.localPosition = new Vector3(0, -400, 0);
 		bar.Collides();
 		bar.AddComponent<bar_script>();
-		foreach (string name in new[] { "getCoinEff", "continueEff", "mover_body", "01_warning_effect0", "20_bonus_effect", "30_bonus_shoot_effect", "1up_effect", "00_combo_panel", "00_wave_panel", "mover_lazer", "0_mover_gune", "1_mover_gune", "worm_ani" }) Add<tk2dAnimatedSprite>(game, name);
+		foreach (string name in new[] { "getCoinEff", "continueEff", "mover_body", "01_warning_effect0", "20_bonus_effect", "30_bonus_shoot_effect", "1up_effect", "00_combo_panel", "00_wave_panel", "mover_lazer", "worm_ani" }) Add<tk2dAnimatedSprite>(game, name);
+		// The paddle guns' clips; the loop fires at its "gune_shot" frame.
+		tk2dSpriteAnimation guneClips = Prefab("anims/paddle_gune").AddComponent<tk2dSpriteAnimation>();
+		guneClips.clips = new[] { new tk2dSpriteAnimationClip { name = "paddle_gune_shot_loop", frames = new[] { new tk2dSpriteAnimationFrame { triggerEvent = true, eventInfo = "gune_shot" } } } };
+		for (int i = 0; i < 2; i++) Add<tk2dAnimatedSprite>(game, i + "_mover_gune").anim = guneClips;
 		foreach (string name in new[] { "RevivalCount", "03_warning_Count", "03_score_value", "01_gold_value", "00_wave_value", "05_hp_value", "ShowTimeNum", "shieldRemainTime" }) Add<tk2dTextMesh>(game, name);
 		foreach (string name in new[] { "mover_bar_effect0", "01_die_petsprite", "10_showtime_effect", "00_warning_back", "warning_effect", "02_warning_effect1", "00_wave_img", "05_item_life_level", "05_chr_life_level", "hp_background", "hp_foreground", "03_game_effect_glass", "01_wave_bonus_score" }) Add<tk2dSprite>(game, name);
 		foreach (string name in new[] { "mover_effect1", "mover_effect2", "01_ready_shdow", "ready_shadow_big", "ready_shadow_small", "05_background_light1", "06_background_light2", "07_background_light3", "08_background_light4" }) Add<MeshRenderer>(game, name);

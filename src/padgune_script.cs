@@ -24,7 +24,7 @@ public class padgune_script : MonoBehaviour {
 	}
 	
 	void Update () {
-        if( m_isActive && BaseGame.boardcontrol.tile_movestate == TILE_SPEED_STATE.STOP )
+        if( m_isActive && BaseGame.boardcontrol.tile_movestate != TILE_SPEED_STATE.STOP )
             Set_ActivePadGune(false);
     }
     void Init_Bullet()

@@ -76,6 +76,20 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
+	public void ACaughtGunItemFiresBullets()
+	{
+		Play();
+		PlayingTile block = BoardControl.PlayingTiles.First(t => t.Tile.transform.localPosition.x == GridPositions.GetVector(2, 5).x && t.blockScript.Wave == 1 && t.blockScript.MyType == BLOCK_KIND.ONEBLOCK);
+		Hit(block.Tile, GameObject.Find("ball_1"));
+		item_script drop = GameObject.Find("tiles").GetComponentsInChildren<item_script>().Single(i => i.Get_Active());
+		drop.itemtype = ITEM_KIND.GUNE;
+		drop.SendMessage("OnTriggerEnter", GameObject.Find("mover_bar").GetComponent<Collider>());
+		EngineLoop.Run(30);
+		Assert.Contains(GameObject.Find("bullets").GetComponentsInChildren<bullet_script>(), b => b.Get_Active());
+		NoErrors();
+	}
+
+	[Fact]
 	public void PauseStopsPlayContinueResumesAndQuitEndsTheRoundToTheMainMenu()
 	{
 		Title();

@@ -88,11 +88,13 @@ public class ShopTests : SceneTest
 		ResultPanels();
 		Object.Instantiate(Resources.Load("prefabs/205_Result_Panel"));
 		Tap("205_Result_Panel(Clone)", "Set_Shared");
+		EngineLoop.Run(1);
 		string file = Path.Combine(Application.temporaryCachePath, "screen_720x1280.png");
 		Assert.Contains("nativeManager.shared " + file, log);
 		byte[] png = File.ReadAllBytes(file);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[0..4]);
 		Assert.Equal(720, png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19]);
 		Assert.Equal(1280, png[20] << 24 | png[21] << 16 | png[22] << 8 | png[23]);
+		NoErrors();
 	}
 }

@@ -168,7 +168,8 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			if (go == null)
 			{
-				Component c = (Component)o;
+				Component c = o as Component;
+				if (c == null) { o.m_bDestroyed = true; return; }
 				if (c is MonoBehaviour) { Call((MonoBehaviour)c, "OnDisable"); StopCoroutines((MonoBehaviour)c); }
 				c.m_bDestroyed = true;
 				c.gameObject.m_components.Remove(c);
