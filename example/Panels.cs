@@ -373,7 +373,7 @@ public static class Panels
 		Obj(game, "01_gune_animation", typeof(gune_script), typeof(tk2dAnimatedSprite));
 		Add<tk2dButton>(game, "20_item_button");
 		Add<tk2dSprite>(game, "04_pause_button").gameObject.AddComponent<tk2dButton>().messageName = "Set_Pause";
-		Script<showtimebtn_script>(Add<tk2dSprite>(game, "17_BtnShowTime").gameObject);
+		Script<showtimebtn_script>(Add<tk2dSprite>(game, "17_BtnShowTime").gameObject).gameObject.AddComponent<tk2dButton>().messageName = "Btn_ShowTime";
 		GameObject bullet = Prefab("prefabs/bullet");
 		bullet.AddComponent<bullet_script>();
 		padgune_script gune = Obj(game, "padgune", typeof(padgune_script)).GetComponent<padgune_script>();

@@ -12,6 +12,17 @@ public class SoundManager : MonoBehaviour
 	private bool m_bMusicPlay = false;
 	private bool m_bMusicLoop = false;
 	private CM_SOUND m_music;
+	// A loop is heard while the music is not paused.
+	private bool m_bLoopPlay = false;
+	private CM_SOUND m_loop;
+	private bool m_bEffectPlay = false;
+	private CM_SOUND m_effect;
+
+	// A one-shot effect is heard in the frame it is played.
+	void Update()
+	{
+		m_bEffectPlay = false;
+	}
 
 	// 게임용 사운드 로드
 	public void Awkeup_Load()
@@ -21,6 +32,11 @@ public class SoundManager : MonoBehaviour
 	bool IsMusicOn()
 	{
 		return m_bSoundOn && SaveLoad.instance.option_sound == 1;
+	}
+
+	bool IsEffectOn()
+	{
+		return m_bSoundOn && SaveLoad.instance.option_effect == 1;
 	}
 
 	public void Play_Music(CM_SOUND _sound, bool _isloop)
@@ -54,24 +70,32 @@ public class SoundManager : MonoBehaviour
 
 	public void Play_Loop(CM_SOUND _sound)
 	{
+		m_loop = _sound;
+		m_bLoopPlay = IsMusicOn();
 	}
 
 	public void Stop_Loop()
 	{
+		m_bLoopPlay = false;
 	}
 
 	public void Play_OneShot(CM_SOUND _sound)
 	{
+		if (!IsEffectOn()) return;
+		m_effect = _sound;
+		m_bEffectPlay = true;
 	}
 
 	public void Play_MultySound(CM_SOUND _sound)
 	{
+		Play_OneShot(_sound);
 	}
 
 	public void Play_SoundOff()
 	{
 		m_bSoundOn = false;
 		m_bMusicPause = true;
+		m_bEffectPlay = false;
 	}
 
 	public void Play_SoundOn()

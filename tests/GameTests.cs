@@ -9,9 +9,10 @@ public class GameTests : SceneTest
 
 	// Logs in and starts a round as the loading panel does, then plays until the ready animation
 	// has handed over to the game.
-	void Play()
+	void Play(int showTimeItems = 0)
 	{
 		Player(10, 0);
+		SaveLoad.instance.shopitem_buy[5] = showTimeItems;
 		Game();
 		manager = Menu(false);
 		EngineLoop.Run(2);
@@ -86,6 +87,17 @@ public class GameTests : SceneTest
 		drop.SendMessage("OnTriggerEnter", GameObject.Find("mover_bar").GetComponent<Collider>());
 		EngineLoop.Run(30);
 		Assert.Contains(GameObject.Find("bullets").GetComponentsInChildren<bullet_script>(), b => b.Get_Active());
+		NoErrors();
+	}
+
+	[Fact]
+	public void AShowTimeItemBroughtIntoTheRoundStartsTheBonusFromItsButton()
+	{
+		Play(1);
+		Assert.True(GameObject.Find("17_BtnShowTime").renderer.enabled);
+		Tap("17_BtnShowTime", "OnMouseUpAsButton");
+		Assert.True(BaseGame.boardcontrol.bisBonusEvent);
+		Assert.Equal(0, SaveLoad.instance.shopitem_buy[5]);
 		NoErrors();
 	}
 

@@ -1,9 +1,17 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Panels;
 
 public class OptionTests : SceneTest
 {
+	// The effect SoundManager plays in this frame.
+	static bool Heard(CM_SOUND sound)
+	{
+		BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+		return (bool)typeof(SoundManager).GetField("m_bEffectPlay", own).GetValue(BaseGame.sound) && sound.Equals(typeof(SoundManager).GetField("m_effect", own).GetValue(BaseGame.sound));
+	}
+
 	[Fact]
 	public void OptionsToggleSoundsAndFacebookAndChangeTheLanguage()
 	{
@@ -21,10 +29,14 @@ public class OptionTests : SceneTest
 		Tap("007_Option_Panel(Clone)", "Set_Music");
 		Assert.Equal(1, SaveLoad.instance.option_sound);
 		Assert.True(BaseGame.sound.Play_MusicIsPlaying(CM_SOUND.MUSIC_GAME));
+		EngineLoop.Run(1);
 		Tap("007_Option_Panel(Clone)", "Set_Effect");
 		Tap("007_Option_Panel(Clone)", "Set_Push_Notify");
 		Assert.Equal(0, SaveLoad.instance.option_effect);
 		Assert.Equal(0, SaveLoad.instance.option_push);
+		Assert.False(Heard(CM_SOUND.SOUND_ITEMSELECT));
+		Tap("007_Option_Panel(Clone)", "Set_Effect");
+		Assert.True(Heard(CM_SOUND.SOUND_ITEMSELECT));
 		Tap("007_Option_Panel(Clone)", "Set_FacebookLogin");
 		Assert.True(FB.IsLoggedIn);
 		Tap("007_Option_Panel(Clone)", "Set_FacebookLogin");

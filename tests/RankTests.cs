@@ -48,6 +48,8 @@ public class RankTests : SceneTest
 		RankDetailInfo shown = GameObject.Find("020_RankInfo_Panel(Clone)").GetComponent<RankDetailInfo>();
 		Assert.Equal("anna", shown._userNickName.text.TrimEnd('\0'));
 		Assert.Equal("900", shown._userBestScore.text);
+		Texture flag = GameObject.Find("rankList0001").GetComponent<Rank_script>().textureImg.mainTexture;
+		Assert.True(flag != null && shown._texFlag.mainTexture == flag);
 		Assert.False(shown._shareBtn.activeSelf);
 		NoErrors();
 	}

@@ -31,7 +31,11 @@ public class UITexture : UIWidget
 	public Texture mainTexture
 	{
 		get { return material == null ? null : material.mainTexture; }
-		set { if (material != null) material.mainTexture = value; }
+		set
+		{
+			if (material == null) material = new Material(Shader.Find("Unlit/Transparent Colored"));
+			material.mainTexture = value;
+		}
 	}
 }
 
