@@ -17,6 +17,8 @@ public class EventObj : MonoBehaviour
 	// 연결이 끊겼을 때 응답을 기다리던 요청이 있으면 (netManager 가 다시 보낸다)
 	public const int ERROR_CONNECT = 1;
 	public const int ERROR_LOST = 4;
+	// 연결에 실패하면 이 시간(초) 뒤에 다시 연결한다
+	private const float CONNECT_RETRY_WAIT = 1f;
 
 	public TWSocket mSocket = new TWSocket();
 
@@ -176,6 +178,7 @@ public class EventObj : MonoBehaviour
 			{
 				mSocket.mClient = null;
 				if (onConnectError != null) onConnectError(ERROR_CONNECT);
+				Invoke("Connect", CONNECT_RETRY_WAIT);
 			}
 			else if (recv.Key == -ERROR_LOST)
 			{

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The ruby tab of the shop: five packs of 10, 50, 100, 300 and 500 rubies, bought for money through
-/// the billing bridge "nativeManager" as the in-game ruby panel (Gameruby) buys them. SetPromotion
-/// shows each pack's sale bonus from the promotion netManager fetched.
+/// the billing bridge "nativeManager" on every platform; only the bridge's BuyRuby_Complete pays.
+/// SetPromotion shows each pack's sale bonus from the promotion netManager fetched.
 /// </summary>
 public class shop_ruby : MonoBehaviour
 {
@@ -31,15 +31,8 @@ public class shop_ruby : MonoBehaviour
 		m_selectruby = _index;
 		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_ITEMSELECT);
 
-		if (Application.platform == RuntimePlatform.Android)
-		{
-			confirmWindow.SetActive(false);
-			GameObject.Find("nativeManager").SendMessage("buyItem", m_selectruby, SendMessageOptions.DontRequireReceiver);
-		}
-		else
-		{
-			BuyRuby_Complete();
-		}
+		confirmWindow.SetActive(false);
+		GameObject.Find("nativeManager").SendMessage("buyItem", m_selectruby, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// 결제 완료 : 서버의 루비 수를 받아온다

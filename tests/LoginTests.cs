@@ -57,4 +57,21 @@ public class LoginTests : SceneTest
 		Assert.Equal(40, SaveLoad.instance.Load_Ruby());
 		NoErrors();
 	}
+
+	[Fact]
+	public void TheLoginGoesOnWhenTheServerListensOnlyAfterTheFirstConnectFailed()
+	{
+		int port;
+		using (GameServer gone = new GameServer()) port = gone.Port;
+		Resources.Add("server", new TextAsset(System.Text.Encoding.ASCII.GetBytes("localhost:" + port), "server"));
+		GameManager manager = Boot();
+		RunUntil(() => GameObject.Find("EventObj") != null && EventObj.Instance.mSocket.mClient == null);
+
+		server = new GameServer(port);
+		GameServer.User user = server.AddUser(androidMng.Instance.Get_UDID(), "bob", 1);
+		user.Save = new byte[10240];
+		user.Save = user.Save.Take(SaveLoad.instance.CopyToBuff(user.Save)).ToArray();
+		RunUntil(() => manager.GetCurMainMode() == ChangeModeOption.MAIN_MODE.MODE_TITLE);
+		NoErrors();
+	}
 }

@@ -58,9 +58,10 @@ public sealed class GameServer : IDisposable
 	public int[,] Promotions = new int[5, 2];
 	public Func<DateTime> Clock = () => DateTime.Now;
 
-	public GameServer()
+	// Listens on this machine, on the given port or a free one.
+	public GameServer(int port = 0)
 	{
-		m_listener = new TcpListener(IPAddress.Loopback, 0);
+		m_listener = new TcpListener(IPAddress.Loopback, port);
 		m_listener.Start();
 		Thread accept = new Thread(Accept);
 		accept.IsBackground = true;
