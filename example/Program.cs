@@ -16,12 +16,12 @@ static class Program
 			LoadingIcon();
 			Login();
 			Manager();
-			EngineLoop.RunUntil(() => GameObject.Find("idIputPanel") != null, 600);
+			bool shown = EngineLoop.RunUntil(() => GameObject.Find("idIputPanel") != null, 600);
 			login_script login = GameObject.FindGameObjectWithTag("LOGIN_PANEL").GetComponent<login_script>();
 			object step = typeof(login_script).GetField("nLoginProcess", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(login);
 			Debug.Log("frames played: " + Time.frameCount);
 			Debug.Log("notice checked: " + login.bRecvCheckNotify + " (server version " + netManager.Instance.m_iServerVersion + ", this client " + netManager.m_iCurVersion + ")");
-			Debug.Log("login step: " + step + ", nickname input shown: " + (GameObject.Find("idIputPanel") != null));
+			Debug.Log("login step: " + step + ", nickname input shown: " + shown);
 		}
 	}
 }

@@ -25,6 +25,19 @@ public class GameTests : SceneTest
 		target.SendMessage("OnCollisionEnter", new Collision { gameObject = by });
 	}
 
+	// Breaks a one-hit block of the first wave in column 2 and returns the large-paddle item it drops.
+	static item_script DropLarge()
+	{
+		PlayingTile large = BoardControl.PlayingTiles.First(t => t.Tile.transform.localPosition.x == GridPositions.GetVector(2, 5).x && t.blockScript.Wave == 1 && t.blockScript.MyType == BLOCK_KIND.ONEBLOCK);
+		Hit(large.Tile, GameObject.Find("ball_1"));
+		return GameObject.Find("tiles").GetComponentsInChildren<item_script>().Single(i => i.Get_Active() && i.itemtype == ITEM_KIND.LARGE);
+	}
+
+	static void Catch(item_script item)
+	{
+		item.SendMessage("OnTriggerEnter", GameObject.Find("mover_bar").GetComponent<Collider>());
+	}
+
 	static PlayingTile[] Tiles(BLOCK_KIND kind)
 	{
 		return BoardControl.PlayingTiles.Where(t => t.blockScript.Get_Active() && t.blockScript.MyType == kind).ToArray();
@@ -60,10 +73,7 @@ public class GameTests : SceneTest
 		Hit(two.Tile, ball.gameObject);
 		Assert.Equal(BLOCK_KIND.ONEBLOCK, two.blockScript.MyType);
 
-		PlayingTile large = BoardControl.PlayingTiles.First(t => t.Tile.transform.localPosition.x == GridPositions.GetVector(2, 5).x && t.blockScript.Wave == 1 && t.blockScript.MyType == BLOCK_KIND.ONEBLOCK);
-		Hit(large.Tile, ball.gameObject);
-		item_script drop = GameObject.Find("tiles").GetComponentsInChildren<item_script>().Single(i => i.Get_Active() && i.itemtype == ITEM_KIND.LARGE);
-		drop.SendMessage("OnTriggerEnter", GameObject.Find("mover_bar").GetComponent<Collider>());
+		Catch(DropLarge());
 		tk2dAnimatedSprite head = GameObject.Find("mover_bar").GetComponent<tk2dAnimatedSprite>();
 		Assert.Equal(head.GetClipIdByName("chr1_head_large_0"), head.clipId);
 
@@ -80,11 +90,9 @@ public class GameTests : SceneTest
 	public void ACaughtGunItemFiresBullets()
 	{
 		Play();
-		PlayingTile block = BoardControl.PlayingTiles.First(t => t.Tile.transform.localPosition.x == GridPositions.GetVector(2, 5).x && t.blockScript.Wave == 1 && t.blockScript.MyType == BLOCK_KIND.ONEBLOCK);
-		Hit(block.Tile, GameObject.Find("ball_1"));
-		item_script drop = GameObject.Find("tiles").GetComponentsInChildren<item_script>().Single(i => i.Get_Active());
+		item_script drop = DropLarge();
 		drop.itemtype = ITEM_KIND.GUNE;
-		drop.SendMessage("OnTriggerEnter", GameObject.Find("mover_bar").GetComponent<Collider>());
+		Catch(drop);
 		EngineLoop.Run(30);
 		Assert.Contains(GameObject.Find("bullets").GetComponentsInChildren<bullet_script>(), b => b.Get_Active());
 		NoErrors();

@@ -13,6 +13,13 @@ public class LoginTests : SceneTest
 		return Manager().GetComponent<GameManager>();
 	}
 
+	// The server keeps the player's data as SaveLoad holds it now.
+	static void KeepSave(GameServer.User user)
+	{
+		user.Save = new byte[10240];
+		user.Save = user.Save.Take(SaveLoad.instance.CopyToBuff(user.Save)).ToArray();
+	}
+
 	[Fact]
 	public void NewPlayerPicksAFreeNicknameRegistersAndReachesTheTitle()
 	{
@@ -44,8 +51,7 @@ public class LoginTests : SceneTest
 		SaveLoad.instance.Init();
 		SaveLoad.instance.selectchr = 3;
 		SaveLoad.instance.treasure_point = 55;
-		user.Save = new byte[10240];
-		user.Save = user.Save.Take(SaveLoad.instance.CopyToBuff(user.Save)).ToArray();
+		KeepSave(user);
 		SaveLoad.instance.Init();
 		GameManager manager = Boot();
 		androidMng.Instance.SendMessage("Recv_UDID", "known-player");
@@ -61,16 +67,13 @@ public class LoginTests : SceneTest
 	[Fact]
 	public void TheLoginGoesOnWhenTheServerListensOnlyAfterTheFirstConnectFailed()
 	{
-		int port;
-		using (GameServer gone = new GameServer()) port = gone.Port;
-		Resources.Add("server", new TextAsset(System.Text.Encoding.ASCII.GetBytes("localhost:" + port), "server"));
+		int port = Server().Port;
+		server.Dispose();
 		GameManager manager = Boot();
 		RunUntil(() => GameObject.Find("EventObj") != null && EventObj.Instance.mSocket.mClient == null);
 
 		server = new GameServer(port);
-		GameServer.User user = server.AddUser(androidMng.Instance.Get_UDID(), "bob", 1);
-		user.Save = new byte[10240];
-		user.Save = user.Save.Take(SaveLoad.instance.CopyToBuff(user.Save)).ToArray();
+		KeepSave(server.AddUser(androidMng.Instance.Get_UDID(), "bob", 1));
 		RunUntil(() => manager.GetCurMainMode() == ChangeModeOption.MAIN_MODE.MODE_TITLE);
 		NoErrors();
 	}
