@@ -67,8 +67,10 @@ public static class Panels
 
 	public static GameObject LoadingIcon() { return Obj(null, "loading", typeof(UISprite)).Tagged("LOADING_ICON"); }
 
+	// The main scene's objects: the manager and the native bridge's object.
 	public static GameObject Manager()
 	{
+		Obj(null, "nativeManager", typeof(nativeManager));
 		GameObject go = new GameObject("GameManager");
 		go.tag = "GameController";
 		go.AddComponent<GameManager>();
@@ -399,6 +401,7 @@ public static class Panels
 		Obj(game, "18_popup_empty", typeof(notenough_ruby));
 		GameObject ruby = Obj(game, "19_Ruby_Panel");
 		for (int i = 1; i <= 5; i++) ShopCell(ruby, "cell_ruby" + i);
+		Obj(ruby, "100_buyruby_panel");
 		Script<Gameruby>(ruby);
 	}
 

@@ -1,7 +1,8 @@
-// The start. Unity hosts the game: this does Unity's part for the main scene, the object
-// "GameManager" (tag GameController), with the loading icon and the login panel (Panels.cs). It
-// starts the game server's stand-in on this machine and points the "server" setting at it, then
-// plays frames until the login shows the nickname input of a new player, or ten seconds have passed.
+// The start. Unity hosts the game: this does Unity's part for the main scene, the objects
+// "GameManager" (tag GameController) and "nativeManager" (the native bridge), with the loading icon
+// and the login panel (Panels.cs). It starts the game server's stand-in on this machine and points
+// the "server" setting at it, then plays frames until the login shows the nickname input of a new
+// player, or ten seconds have passed.
 using System.Reflection;
 using UnityEngine;
 using static Panels;

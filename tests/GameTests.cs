@@ -170,19 +170,32 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
-	public void WithTooFewRubiesTheRevivalShowsNotEnoughRubyAndNoGoesToTheResult()
+	public void WithTooFewRubiesTheRevivalLeadsToTheRubyPanelAndNoGoesToTheResult()
 	{
 		Play();
-		SaveLoad.instance.Save_Ruby(6);
+		SaveLoad.instance.Save_Ruby(user.Ruby = 6);
 		LoseBalls();
 		Tap("16_1up_popup_panel", "OK");
 		Assert.Equal(0f, GameObject.Find("18_popup_empty").transform.localPosition.x);
 		Assert.Equal(6, SaveLoad.instance.Load_Ruby());
 
 		Tap("18_popup_empty", "OutSide");
+		Tap("16_1up_popup_panel", "OK");
+		Tap("18_popup_empty", "Set_Popup_Ok");
+		Assert.Equal(0f, GameObject.Find("19_Ruby_Panel").transform.localPosition.x);
+		RunUntil(() => GameObject.FindGameObjectWithTag("LOADING_ICON").transform.localPosition.x == 1000f);
+		Tap("19_Ruby_Panel", "Set_BuyRuby3");
+		Assert.Equal("txt_popup_failed_en", GameObject.FindGameObjectWithTag("POPUP_INFO").GetComponent<menu_popup>()._txt_success.spriteName);
+		Assert.True(GameObject.Find("19_Ruby_Panel").GetComponent<Gameruby>().confirmWindow.activeSelf);
+		Assert.Equal(6, SaveLoad.instance.Load_Ruby());
+
+		user.Ruby += 100;
+		Tap("19_Ruby_Panel", "BuyRuby_Complete");
+		RunUntil(() => GameObject.Find("16_1up_popup_panel").transform.localPosition.x == 0f);
+		Assert.Equal(106, SaveLoad.instance.Load_Ruby());
 		Tap("16_1up_popup_panel", "Exit");
 		RunUntil(() => BaseGame.game_state == GAME_STATE.GAMERESULT);
-		Assert.Equal(10, user.Ruby);
+		Assert.Equal(106, user.Ruby);
 		NoErrors();
 	}
 }

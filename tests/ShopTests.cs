@@ -61,7 +61,6 @@ public class ShopTests : SceneTest
 	[Fact]
 	public void AnUnpaidRubyPurchaseChangesNothingAndAPaidOneBringsTheServersCount()
 	{
-		Obj(null, "nativeManager", typeof(nativeManager));
 		Shop(12);
 		Tap("100_Top_Panel(Clone)", "Set_Ruby");
 		RunUntil(() => GameObject.Find("rubyTab") != null && GameObject.Find("rubyTab").transform.localPosition.x == 0f);
@@ -83,8 +82,7 @@ public class ShopTests : SceneTest
 	[Fact]
 	public void TheResultsShareButtonHandsAPngOfTheScreenToTheBridge()
 	{
-		Obj(null, "nativeManager", typeof(nativeManager));
-		BaseGame.Init();
+		Menu(false);
 		ResultPanels();
 		Object.Instantiate(Resources.Load("prefabs/205_Result_Panel"));
 		Tap("205_Result_Panel(Clone)", "Set_Shared");
