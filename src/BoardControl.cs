@@ -1328,12 +1328,11 @@ public class BoardControl : MonoBehaviour {
         {
             // Maps an item kind to a letter slot by subtracting 12 from its enum value, so
             // BONUS_1..BONUS_8 must sit at consecutive enum values starting at 12 for this match
-            // to hit. RemoveGameitem removes from the list during this forward loop, so the
-            // element after a removed one is not checked.
+            // to hit. RemoveGameitem removes from the list, so the index steps back.
             if (((int)itemEmptyList[i].itemScript.itemtype - 12) == index)
             {
                 itemEmptyList[i].itemScript.Set_Active(false);
-                RemoveGameitem(itemEmptyList[i].itemScript.gameObject);
+                RemoveGameitem(itemEmptyList[i--].itemScript.gameObject);
             }
         }
 

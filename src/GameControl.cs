@@ -227,11 +227,11 @@ public class GameControl : MonoBehaviour {
 			Update_Warning();
 		}
 		
-		// The warning text is shown only while the bouncing warning sprite sits exactly at
+		// The warning text is shown only while the bouncing warning sprite is at or above
 		// warningCheckPos. The background alpha turns around each time wait_time passes 1 second,
 		// and the warning sound plays on each turn.
 		if( isWarningAni) {
-			if( obj_warning.transform.localPosition.y==warningCheckPos) {
+			if( obj_warning.transform.localPosition.y>=warningCheckPos) {
 				warning_txt_sprite.gameObject.SetActive(true);
 				warning_txt_sprite.gameObject.transform.localPosition=new Vector3(obj_warning.transform.localPosition.x, obj_warning.transform.localPosition.y+50,0);
 			}else {
@@ -277,6 +277,8 @@ public class GameControl : MonoBehaviour {
 			game_life+=j;
 		}
 		BaseGame.SetPlayBlockBreak(0);
+		usePetStar = false;
+		useRevival = false;
 		set_combo(false, Vector3.zero);
 		Init_GameWave();
 		Init_GameScore();
@@ -556,8 +558,8 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Does nothing during a bonus, while tiles move, or while the cooldown bar is showing.
-	/// Otherwise it uses one stored item and starts the bonus.
+	/// Does nothing during a bonus, while tiles move, while the cooldown bar is showing, or with no
+	/// item left. Otherwise it uses one stored item and starts the bonus.
 	/// </summary>
 	public void Btn_ShowTime() {
 		if (BaseGame.boardcontrol.bisBonusEvent || BaseGame.boardcontrol.isBonusEffect) {
@@ -576,6 +578,7 @@ public class GameControl : MonoBehaviour {
 		
 		
 		int _count=SaveLoad.instance.shopitem_buy[5];
+		if( _count<=0 ) return;
 		_count--;
 		SaveLoad.instance.shopitem_buy[5]=_count;
 		tk2dTextMesh _text=GameObject.Find ("ShowTimeNum").GetComponent<tk2dTextMesh>();

@@ -217,7 +217,7 @@ public class Util_Game : MonoBehaviour
         //sort 
         for (i = count - 1; i >= 0; i--)
         {
-            for (j = 0; j < count; j++)
+            for (j = 0; j < i; j++)
             {
                 if (j != i && gLinePos[j] < gLinePos[i])
                 {

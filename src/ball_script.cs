@@ -89,7 +89,7 @@ public class ball_script : MonoBehaviour {
 
 	private float Get_PlayMinSpeed()
 	{
-		return maxSpeed + BaseGame.boardcontrol.m_ballSpeed * 2.5f;
+		return minSpeed + BaseGame.boardcontrol.m_ballSpeed * 2.5f;
 	}
 
 	// Update is called once per frame
@@ -122,18 +122,10 @@ public class ball_script : MonoBehaviour {
 				if(curSpeed > Get_PlayMaxSpeed())
 				{
 					rigidbody.velocity /= curSpeed / Get_PlayMinSpeed();
-					if(this.gameObject.name == "ball_5")
-					{
-						rigidbody.velocity /= 1.1f;
-					}
 				}
 				else if(curSpeed < Get_PlayMinSpeed() && curSpeed > 0.00001f)
 				{
 					rigidbody.velocity /= curSpeed / Get_PlayMinSpeed();
-					if(this.gameObject.name == "ball_5")
-					{
-						rigidbody.velocity /= 0.5f;
-					}
 				}
 				else if(curSpeed == 0.0f)
 				{

@@ -603,11 +603,11 @@ public class bar_script : MonoBehaviour {
 			if(_direct < 0)
 			{
 				new_posx = _current_pos + ( effectPos_Length * (i+1));
+				bar_bodyeffect[i].FlipX = false;
 			}
 			else
 			{
 				new_posx = _current_pos + (-(effectPos_Length * (i+1)));
-				// FlipX is set only for rightward drags and is never cleared here.
 				bar_bodyeffect[i].FlipX = true;
 			}
 		

@@ -113,8 +113,7 @@ public class combopanel_script : MonoBehaviour
     // 스프라이트 애니메이션 실행
     private void Set_SpriteAction()
     {
-        // Starts at 1: sprite 0 is reset but never tweened here.
-        for (int i = 1; i < m_animal_Max; i++)
+        for (int i = 0; i < m_animal_Max; i++)
         {
             Set_EffectStartPos(i, true);
             // Stopping a running tween first lets a quick second combo restart the flight cleanly.

@@ -181,6 +181,7 @@ public class item_script : MonoBehaviour {
         ani_itemeffect.color = new Color(1, 1, 1, 1);
         transform.position = new Vector3(bar_script.obj_player.position.x, bar_script.obj_player.position.y + 40, -140);
         ani_itemeffect.Play("effect_bonus");
+        isBonusItem = true;
         // A letter already collected, or one caught during a bonus event, is simply removed.
         if (BaseGame.boardcontrol.Check_GetAlphabet((int)itemtype - 12) == false && BaseGame.boardcontrol.bisBonusEvent == false )
         {

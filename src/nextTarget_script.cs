@@ -82,8 +82,7 @@ public class nextTarget_script : MonoBehaviour {
     
     public void setScore(string score)
     {
-		// With "#,#", a score of 0 prints as an empty string.
-		userscore.text = int.Parse(score).ToString("#,#") + "";
+		userscore.text = int.Parse(score).ToString("#,0") + "";
     }
 
 	// Update is called once per frame

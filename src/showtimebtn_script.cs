@@ -68,9 +68,8 @@ public class showtimebtn_script : MonoBehaviour {
 	// 능력 스타뜨
 	public void showtimeProgressStart(){
 		if(m_pet == 17) {
-			// The pet-17 reduction subtracts from the current value, so each start shortens the
-			// next gauge further; it never resets to 50.
-			bar_showtime_Maxcount -= DataManager.instance.Get_PetStat(m_pet, SaveLoad.instance.pet_level[m_pet]);
+			// Each start cuts pet 17's stat from the full 50 seconds.
+			bar_showtime_Maxcount = 50f - DataManager.instance.Get_PetStat(m_pet, SaveLoad.instance.pet_level[m_pet]);
 			if(BaseGame.GetSelect_chr() == 2){
 				// Character 2 removes another 20%, e.g. 40 becomes 32.
 				bar_showtime_Maxcount -= bar_showtime_Maxcount * 20 / 100;

@@ -9,10 +9,12 @@ public class GameTests : SceneTest
 
 	// Logs in and starts a round as the loading panel does, then plays until the ready animation
 	// has handed over to the game.
-	void Play(int showTimeItems = 0)
+	void Play(int showTimeItems = 0, int pet = 0)
 	{
 		Player(10, 0);
 		SaveLoad.instance.shopitem_buy[5] = showTimeItems;
+		SaveLoad.instance.pet_level[pet] = 1;
+		BaseGame.SetSelect_pet(SaveLoad.instance.selectpet = pet);
 		Game();
 		manager = Menu(false);
 		EngineLoop.Run(2);
@@ -83,6 +85,12 @@ public class GameTests : SceneTest
 			if (tile.blockScript.Get_Active() && tile.blockScript.MyType != BLOCK_KIND.NOBREAK) Hit(tile.Tile, ball.gameObject);
 		Assert.Equal(2, BaseGame.GetPlaywavelevel());
 		Assert.Equal(46, BoardControl.PlayingTiles.Count(t => t.blockScript.Wave == 2));
+
+		// The combo banner's sprite 0 flies from above to the centre.
+		GameObject centre = GameObject.Find("01_combo_effect0");
+		Assert.True(centre.renderer.enabled);
+		EngineLoop.Run(60);
+		Assert.InRange(centre.transform.localPosition.y, 0f, 199f);
 		NoErrors();
 	}
 
@@ -106,6 +114,32 @@ public class GameTests : SceneTest
 		Tap("17_BtnShowTime", "OnMouseUpAsButton");
 		Assert.True(BaseGame.boardcontrol.bisBonusEvent);
 		Assert.Equal(0, SaveLoad.instance.shopitem_buy[5]);
+		NoErrors();
+	}
+
+	// Each start of the gauge, as the show-time button makes it, is cut short by pet 17 from the
+	// same full length.
+	[Fact]
+	public void PetSeventeensGaugeIsAsLongAfterEachStart()
+	{
+		Play(2, 17);
+		showtimebtn_script button = GameObject.Find("17_BtnShowTime").GetComponent<showtimebtn_script>();
+		button.showtimeProgressStart();
+		button.showtimeProgressStart();
+		EngineLoop.Run(60);
+		Assert.Equal(1f - 60 * EngineLoop.FrameTime / (50f - DataManager.instance.Get_PetStat(17, 1)), button.showtime_slider.fillAmount, 4);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheZigZagAimTakesTheLowestRowFromTheEndItsParityGives()
+	{
+		Play();
+		float[] rows = BoardControl.PlayingTiles.Where(t => t.blockScript.Get_Active() && t.blockScript.Wave == 1).Select(t => t.Tile.transform.position.y).Distinct().OrderByDescending(y => y).ToArray();
+		Assert.True(rows.Length >= 3);
+		float[] lowest = BoardControl.PlayingTiles.Where(t => t.blockScript.Get_Active() && t.blockScript.MyType != BLOCK_KIND.NOBREAK && t.Tile.transform.position.y == rows[rows.Length - 1]).Select(t => t.Tile.transform.position.x).ToArray();
+		Util_Game.InitZigZagPos();
+		Assert.Equal(rows.Length % 2 == 1 ? lowest.Min() : lowest.Max(), Util_Game.Check_ZigZagPos_TilePos().x);
 		NoErrors();
 	}
 
@@ -166,6 +200,11 @@ public class GameTests : SceneTest
 		LoseBalls();
 		RunUntil(() => BaseGame.game_state == GAME_STATE.GAMERESULT);
 		Assert.Equal(0f, GameObject.FindGameObjectWithTag("GAME_RESULT_PANEL").transform.localPosition.x);
+
+		// A retried round offers the revival again.
+		Tap("GameControl(Clone)", "ReTryGame");
+		LoseBalls();
+		Assert.Equal(0f, GameObject.Find("16_1up_popup_panel").transform.localPosition.x);
 		NoErrors();
 	}
 
