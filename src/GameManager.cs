@@ -809,16 +809,15 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A new gift pop-up is created on each call, with "Cpi_Panel_" plus type as its name. The
-	/// messages are sent by name lookup, so with an existing pop-up of the same type
-	/// GameObject.Find may return the older one. Receivers are optional.
+	/// A new gift pop-up is created on each call, with "Cpi_Panel_" plus type as its name, and
+	/// the messages go to that new pop-up. Receivers are optional.
 	/// </summary>
 	public void getGift(string type, int count)
 	{
 		
 		GameObject cpi = (GameObject)Instantiate(Resources.Load("prefabs/00_Cpi_Panel"));
 		cpi.gameObject.name = "Cpi_Panel_" + type;			
-		GameObject.Find("Cpi_Panel_" + type).SendMessage("setType",type, SendMessageOptions.DontRequireReceiver);
-		GameObject.Find("Cpi_Panel_" + type).SendMessage("setCount",count, SendMessageOptions.DontRequireReceiver);
+		cpi.SendMessage("setType",type, SendMessageOptions.DontRequireReceiver);
+		cpi.SendMessage("setCount",count, SendMessageOptions.DontRequireReceiver);
 	}
 }

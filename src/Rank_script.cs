@@ -133,11 +133,11 @@ public class Rank_script : MonoBehaviour {
 	
 	/// <summary>
 	/// List rows get a zero-based index and show rank+1. The own-entry row gets its rank from the
-	/// server and shows it as given. Values below 3 use a sprite instead of text.
+	/// server and shows it as given. The first three places use a sprite instead of text.
 	/// </summary>
 	public void setRank(int rank){
 		if (gameObject.name == "myRanking"){
-			if(rank<3){
+			if(rank>0 && rank<=3){
 				userrank.spriteName = "ranking_text_"+rank;
 				userrank.enabled = true;
 				userRanking.enabled = false;

@@ -653,14 +653,14 @@ internal class SaveLoad {
 		ms.Write(System.BitConverter.GetBytes(selectpet),0,4);
 		ms.Write(System.BitConverter.GetBytes(paddle),0,4);
 		ms.Write(System.BitConverter.GetBytes(paddlebuy),0,4);
-		DateTime TempDate = System.DateTime.ParseExact  ("2009-05-25 23:59:59.000", "yyyy-MM-dd HH:mm:ss.fff",System.Globalization.CultureInfo.CurrentCulture) ;
-		DateTime c1 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CurrentCulture);
+		DateTime TempDate = System.DateTime.ParseExact  ("2009-05-25 23:59:59.000", "yyyy-MM-dd HH:mm:ss.fff",System.Globalization.CultureInfo.InvariantCulture) ;
+		DateTime c1 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		TimeSpan Var = timepaddelTime - c1;
 		double temp = Var.TotalSeconds;
 		ms.Write(System.BitConverter.GetBytes(temp),0,8);
 		
-		TempDate = System.DateTime.ParseExact  ("2009-05-25 23:59:59.000", "yyyy-MM-dd HH:mm:ss.fff",System.Globalization.CultureInfo.CurrentCulture) ;
-		DateTime c2 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CurrentCulture);
+		TempDate = System.DateTime.ParseExact  ("2009-05-25 23:59:59.000", "yyyy-MM-dd HH:mm:ss.fff",System.Globalization.CultureInfo.InvariantCulture) ;
+		DateTime c2 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		Var = dailygiftTime - c2;
 		temp = Var.TotalSeconds;
 		ms.Write(System.BitConverter.GetBytes(temp),0,8);	
@@ -770,14 +770,14 @@ internal class SaveLoad {
 		curPos+=4;
 		
 		//timepaddelTime
-		DateTime c1 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CurrentCulture);
+		DateTime c1 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		double tempData = BitConverter.ToDouble(buff,curPos);
 		curPos+=8;
 		timepaddelTime = c1.AddSeconds( tempData ); 
 		//dailygift
 		tempData = BitConverter.ToDouble(buff,curPos);
 		curPos+=8;
-		DateTime c2 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CurrentCulture);
+		DateTime c2 = System.DateTime.ParseExact("1970-01-01 09:00:00", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		dailygiftTime = c2.AddSeconds( tempData ); 
 		
 		for (int idx = 0; idx < 64; idx++) {

@@ -314,6 +314,7 @@ public class Util : MonoBehaviour {
 			
 			SaveLoad.instance.timepaddelTime = DateTime.Now.AddSeconds(-lefttime);
 			SaveLoad.instance.Set_Paddle( cnt, false);
+			parsetime = lefttime;
 
 			GameObject.FindWithTag("GAME_MAIN").SendMessage("Set_Paddle");
 		}

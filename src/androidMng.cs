@@ -150,6 +150,7 @@ public class androidMng : MonoBehaviour {
 
 	public int Get_ProcCancelObjCount()
 	{
+		if(arrObjProcCancelObj == null) return 0;
 		int count = arrObjProcCancelObj.Count;
 		return count;
 	}
@@ -260,7 +261,7 @@ public class androidMng : MonoBehaviour {
 		Init_ProcCancel();
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
 		if(_AndroidpluginObj != null)
 		{

@@ -136,6 +136,7 @@ public class game_result : MonoBehaviour
 		}
 		if( SaveLoad.instance.Get_PreMaxScore() < SaveLoad.instance.Get_CurMaxScore() ){
 			androidMng.Instance.GPGS_Leaderboard_Submit( SaveLoad.instance.Get_CurMaxScore() );
+			SaveLoad.instance.Set_PreMaxScore( SaveLoad.instance.Get_CurMaxScore() );
 		}
 	}
 	

@@ -123,6 +123,7 @@ public class login_script : MonoBehaviour
 			{
 				netManager.Instance.Disconnect();
 				Application.Quit();
+				yield break;
 			}
 			else
 			{
@@ -156,8 +157,8 @@ public class login_script : MonoBehaviour
 					Util.Move_Panel( GameObject.FindGameObjectWithTag("LOADING_ICON"), true);
 
 					nLoginProcess = 6;
-					// An empty name skips the server check. m_retCheckNickName then keeps its last
-					// value, so an empty entry still passes when a previous check returned 1.
+					// An empty name skips the server check and is refused.
+					netManager.Instance.m_retCheckNickName = 0;
 					if(idInputPanel.inputid.text.Length > 0)
 					{
 						bRecvCheckNickName = false;

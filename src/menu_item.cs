@@ -751,7 +751,7 @@ if(prev_selectchar != BaseGame.GetSelect_chr() )
 			}
 			else if ( m_selectSkill == MENU_SKILL.BLOCK )
 			{
-				temp = SaveLoad.instance.chr_skill5_level;
+				temp = SaveLoad.instance.chr_skill5_level + 1;
 			}
 			else if ( m_selectSkill == MENU_SKILL.LUCKY ||
 					m_selectSkill == MENU_SKILL.EXP ||
@@ -765,8 +765,8 @@ if(prev_selectchar != BaseGame.GetSelect_chr() )
 				temp = SaveLoad.instance.chr_skill4_level[BaseGame.GetSelect_chr()];
 			}
 			
-			// The price is looked up at the current level, and gold is spent before the level is
-			// raised. If Use_Gold returns false, nothing changes and the empty-gold popup is
+			// The price is the one the screen shows (for BLOCK, one level ahead), and gold is spent
+			// before the level is raised. If Use_Gold returns false, nothing changes and the empty-gold popup is
 			// shown.
 			if ( SaveLoad.instance.Use_Gold(Get_ShopSkillPrice(temp)) == true )
 			{
@@ -970,8 +970,8 @@ void onBuyItem(byte[] buff)
 		
 		num.text = string.Empty;
 		
-		item_coin_img.enabled = true;
-		_itempricetext.enabled = true;
+		item_coin_img.gameObject.SetActive(true);
+		_itempricetext.gameObject.SetActive(true);
 		_itempricetext.text = string.Format("{0:###,###,###,##0}", Get_ShopItemPrice(_item));
 		
 		setUpgradeButtonLangTxt(2);

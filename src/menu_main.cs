@@ -113,7 +113,7 @@ public class menu_main : MonoBehaviour
 		}
 
 		if( SaveLoad.instance.treasure_count == 0 )
-			treasure_count.text = "+"+SaveLoad.instance.treasure_count.ToString();
+			treasure_count.text = string.Empty;
 		else
 			treasure_count.text = "+"+SaveLoad.instance.treasure_count.ToString();
 	}

@@ -349,7 +349,6 @@ public class menu_option : MonoBehaviour {
 	/// 
 	///</summary>
 	private void Set_Lang_JP() {
-		BaseGame.sound.Play_OneShot (CM_SOUND.SOUND_ITEMSELECT);
 		// 버튼부터 활성화하여 준다.
 		Check_Lang_JP ();
 		

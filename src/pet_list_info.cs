@@ -71,12 +71,11 @@ public class pet_list_info : MonoBehaviour {
 		m_level.text = prelevel.ToString(); //레벨
 		// With 10 levels the bar is full at level 10, for example level 4 gives a fill of 0.4.
 		m_levelslider.fillAmount = 0.1f * prelevel;  //스킬 레벨 slider
-		// The next-skill part is only hidden here, so a row that is later reused for a lower level
-		// keeps it hidden.
 		if(prelevel > 9) //10레벨 최대 레벨이면 다음 레벨  없애기
 		{
 			nextSkill.SetActive(false); 
 		}
+		else nextSkill.SetActive(true);
 
 		//펫 이미지 설정
 		m_pet.spriteName = "pet_" + ((int)m_type+1);

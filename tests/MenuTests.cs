@@ -49,6 +49,14 @@ public class MenuTests : SceneTest
 		Saved();
 		Assert.Contains(BaseGame.helper_number, new[] { 1, 3, 4 });
 		Assert.Equal("helper_" + BaseGame.helper_number, GameObject.Find("2_1").GetComponent<MenuItem_Icon>().m_icon.spriteName);
+
+		// A maxed skill hides the price; an item chosen after it shows its own.
+		menu_item items = GameObject.Find("018_Item_Panel(Clone)").GetComponent<menu_item>();
+		SaveLoad.instance.chr_skill1_level = 30;
+		Tap("018_Item_Panel(Clone)", "Shop_Skill1");
+		Assert.False(items.item_coin_img.gameObject.activeSelf);
+		Tap("018_Item_Panel(Clone)", "Shop_Item1");
+		Assert.True(items.item_coin_img.gameObject.activeSelf && items._itempricetext.gameObject.activeSelf);
 		NoErrors();
 
 		Tap("018_Item_Panel(Clone)", "Set_GameItem");
@@ -63,7 +71,7 @@ public class MenuTests : SceneTest
 		menu_main main = GameObject.Find("002_Main_Panel(Clone)").GetComponent<menu_main>();
 		SaveLoad.instance.Set_Paddle(2, false);
 		SaveLoad.instance.timepaddelTime = DateTime.Now.AddSeconds(-1900);
-		EngineLoop.Run(2);
+		EngineLoop.Run(1);
 		Assert.Equal(4, SaveLoad.instance.Get_Paddle());
 		Assert.StartsWith("13:", main.paddle_time.text);
 		Assert.Equal("+4", main.paddle_count.text);

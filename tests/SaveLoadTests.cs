@@ -19,11 +19,18 @@ public class SaveLoadTests : SceneTest
 		save.shopitem_buy[2] = 2;
 		save.menuitem_select[1] = 3;
 		save.timepaddelTime = new DateTime(2026, 12, 1, 10, 0, 0);
-		Request(() => save.Save_Data(), h => netManager.Instance.onSaveData = h);
-		Assert.NotNull(user.Save);
+		// A device whose culture has another calendar.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+		try
+		{
+			Request(() => save.Save_Data(), h => netManager.Instance.onSaveData = h);
+			Assert.NotNull(user.Save);
 
-		save.Init();
-		Request(() => netManager.Instance.Send_LoadData(), h => netManager.Instance.onLoadData = h);
+			save.Init();
+			Request(() => netManager.Instance.Send_LoadData(), h => netManager.Instance.onLoadData = h);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(123, save.Load_Ruby());
 		Assert.Equal(4567, save.Load_Gold());
 		Assert.Equal(12, save.Get_Level());
