@@ -766,8 +766,8 @@ if(prev_selectchar != BaseGame.GetSelect_chr() )
 			}
 			
 			// The price is the one the screen shows (for BLOCK, one level ahead), and gold is spent
-			// before the level is raised. If Use_Gold returns false, nothing changes and the empty-gold popup is
-			// shown.
+			// before the level is raised. If Use_Gold returns false, nothing changes and the
+			// empty-gold popup is shown.
 			if ( SaveLoad.instance.Use_Gold(Get_ShopSkillPrice(temp)) == true )
 			{
 				if ( m_selectSkill == MENU_SKILL.STRENGTH )
