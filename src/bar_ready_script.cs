@@ -408,7 +408,7 @@ public class bar_ready_script : MonoBehaviour {
 			break;
 
 		case (int)CHARACTER.CHR_006: // gold
-			if ((int)ready_state == (int)READY_STATE.INIT) {
+			if (ready_state == READY_STATE.INIT) {
 				Set_ReadyState(READY_STATE.MOVE1);
 			}
 			else if (ready_state == READY_STATE.MOVE1) {
@@ -420,7 +420,7 @@ public class bar_ready_script : MonoBehaviour {
 			break;
 
 		case (int)CHARACTER.CHR_007: // shadow
-			if ((int)ready_state == (int)READY_STATE.INIT) {
+			if (ready_state == READY_STATE.INIT) {
 				Set_ReadyState(READY_STATE.MOVE1);
 			}
 			else if (ready_state == READY_STATE.ANI) {

@@ -656,7 +656,7 @@ public class bar_script : MonoBehaviour {
 
 		if(m_chr == 2 && SaveLoad.instance.chr_skill4_level[2] > 1) // sub skill
 		{
-			float f_stat = DataManager.instance.get_SubSkill4_value(2,(int)SaveLoad.instance.chr_skill4_level[2]);
+			float f_stat = DataManager.instance.get_SubSkill4_value(2,SaveLoad.instance.chr_skill4_level[2]);
 			bar_magnetic_Maxcount += f_stat;
 		}
 
@@ -664,7 +664,7 @@ public class bar_script : MonoBehaviour {
 		// 2014.11.25 마그넷 시간 펫 스텟 증가
 		if(BaseGame.GetSelect_pet() == 3 && SaveLoad.instance.pet_level[3] > 0) // skill
 		{			
-			float f_stat = DataManager.instance.Get_PetStat(3,(int)SaveLoad.instance.pet_level[3]);
+			float f_stat = DataManager.instance.Get_PetStat(3,SaveLoad.instance.pet_level[3]);
 			bar_magnetic_Maxcount += f_stat;
 		}
 		
@@ -706,7 +706,7 @@ public class bar_script : MonoBehaviour {
 			BoxCollider collider = bar_magnetic_collider.GetComponent<BoxCollider>();
 			if (_isset)
 			{
-				float f_stat = DataManager.instance.Get_PetStat(20,(int)SaveLoad.instance.pet_level[20]);
+				float f_stat = DataManager.instance.Get_PetStat(20,SaveLoad.instance.pet_level[20]);
 				// The pull area widens by the pet 20 stat on x only, e.g. a stat of 50 gives 350
 				// by 300.
 				collider.size = new Vector3(300f+f_stat,300f,1);
@@ -721,7 +721,7 @@ public class bar_script : MonoBehaviour {
 			{
 				if (BaseGame.GetSelect_pet() == 20 && SaveLoad.instance.pet_level[20] > 0)
 				{
-					float f_stat = DataManager.instance.Get_PetStat(20,(int)SaveLoad.instance.pet_level[20]);
+					float f_stat = DataManager.instance.Get_PetStat(20,SaveLoad.instance.pet_level[20]);
 					collider.size = new Vector3(300f+f_stat,300f,1);
 				}
 				else
@@ -737,7 +737,7 @@ public class bar_script : MonoBehaviour {
 				// again.
 				if (BaseGame.GetSelect_pet() == 20 && SaveLoad.instance.pet_level[20] > 0)
 				{
-					float f_stat = DataManager.instance.Get_PetStat(20,(int)SaveLoad.instance.pet_level[20]);
+					float f_stat = DataManager.instance.Get_PetStat(20,SaveLoad.instance.pet_level[20]);
 					collider.size = new Vector3(f_stat,300f,1);
 					iTweenExtensions.ScaleTo(bar_magnetic_effect[0], new Vector3(0.1f,0.1f,1.0f), 0.5f, 0.0f, EaseType.linear, LoopType.loop); 
 					bar_magnetic_effect[0].renderer.enabled = true;
@@ -864,7 +864,7 @@ public class bar_script : MonoBehaviour {
 				// 보드를 칠때마다 점수를 추가해준다.
 				if (BaseGame.GetSelect_pet() == 12 && SaveLoad.instance.pet_level[12] > 0)
 				{	
-					float f_stat = DataManager.instance.Get_PetStat(12,(int)SaveLoad.instance.pet_level[12]);
+					float f_stat = DataManager.instance.Get_PetStat(12,SaveLoad.instance.pet_level[12]);
 					Vector3 pos = new Vector3(bar_pet.transform.localPosition.x,bar_pet.transform.localPosition.y + 45,bar_pet.transform.localPosition.z - 100);
 					AddScoreAni((int)f_stat,pos);
 				}

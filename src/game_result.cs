@@ -358,7 +358,7 @@ public class game_result : MonoBehaviour
 		if( BaseGame.GetSelect_pet() == (int)CM_PET.pet_4 && SaveLoad.instance.pet_level[4] > 0 )
 		{
 			float value = DataManager.instance.Get_PetStat((int)CM_PET.pet_4, SaveLoad.instance.pet_level[4]);
-			int value2 = (int)((float)score * (value/100) );
+			int value2 = (int)(score * (value/100) );
 			
 			bonusScore += value2;
 		}
@@ -367,14 +367,14 @@ public class game_result : MonoBehaviour
 		if(BaseGame.GetSelect_chr() == (int)CM_CHR.hero_2)
 		{
 			float value = DataManager.instance.get_MainSkill((int)CM_CHR.hero_2, SaveLoad.instance.chr_level[(int)CM_CHR.hero_2]);
-			int value2 = (int)((float)score * (value/100) );
+			int value2 = (int)(score * (value/100) );
 			
 			bonusScore += value2;
 		}
 		else if(BaseGame.GetSelect_chr() == (int)CM_CHR.hero_8)
 		{
 			float value = DataManager.instance.get_SubSkill4_value((int)CM_CHR.hero_8, SaveLoad.instance.chr_level[(int)CM_CHR.hero_8]);
-			int value2 = (int)((float)score * (value/100) );
+			int value2 = (int)(score * (value/100) );
 			
 			bonusScore += value2;
 		}
@@ -567,7 +567,7 @@ public class game_result : MonoBehaviour
 		int _addGold = 0;
 		if( BaseGame.GetSelect_chr() == (int)CM_CHR.hero_3 )
 		{
-			float value = DataManager.instance.get_MainSkill((int)CM_CHR.hero_3, SaveLoad.instance.chr_level[(int)BaseGame.GetSelect_chr()]);
+			float value = DataManager.instance.get_MainSkill((int)CM_CHR.hero_3, SaveLoad.instance.chr_level[BaseGame.GetSelect_chr()]);
 			_addGold = (int)(result * (value/100) );
 			
 			BaseGame.AddPlayGold( _addGold );
