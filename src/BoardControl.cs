@@ -611,7 +611,7 @@ public class BoardControl : MonoBehaviour {
     
     public void Set_GameItemState(ITEM_KIND _kind)
     {
-        int coinn = 0;
+        int coinScore = 0;
         int PetIndex = BaseGame.GetSelect_pet();
 
         // Pickups like coins, hearts, letters and diamond coins change nothing lasting, so they
@@ -684,9 +684,9 @@ public class BoardControl : MonoBehaviour {
                 break;
 
 			case ITEM_KIND.COIN:
-				// coinn is only used as the score shown in the pet animation below. The gold
+				// coinScore is only used as the score shown in the pet animation below. The gold
 				// actually added stays at 1.
-				if (PetIndex == 19) { coinn = (int)DataManager.instance.Get_PetStat(PetIndex, SaveLoad.instance.pet_level[PetIndex]); }
+				if (PetIndex == 19) { coinScore = (int)DataManager.instance.Get_PetStat(PetIndex, SaveLoad.instance.pet_level[PetIndex]); }
 				BaseGame.gamecontrol.Set_PlusGameGold(1);
                 BaseGame.sound.Play_MultySound(CM_SOUND.SOUND_COIN);
                 BaseGame.barscript.GetCoinEff();
@@ -750,7 +750,7 @@ public class BoardControl : MonoBehaviour {
 				}
                 BaseGame.sound.Play_MultySound(CM_SOUND.SOUND_COIN);
                 BaseGame.barscript.GetCoinEff();
-				if (PetIndex == 19) { coinn = (int)DataManager.instance.Get_PetStat(PetIndex, SaveLoad.instance.pet_level[PetIndex]); }
+				if (PetIndex == 19) { coinScore = (int)DataManager.instance.Get_PetStat(PetIndex, SaveLoad.instance.pet_level[PetIndex]); }
 				break;
             case ITEM_KIND.SHILD:
                 GameObject.Find("wall_shild").SendMessage("initShild");
@@ -766,13 +766,13 @@ public class BoardControl : MonoBehaviour {
 			BaseGame.boardcontrol.item_state = ITEM_KIND.NULL;
 		}
 
-		// Only pet 19 sets coinn, so this branch depends on that pet's stat being positive.
-		if (coinn > 0)
+		// Only pet 19 sets coinScore, so this branch depends on that pet's stat being positive.
+		if (coinScore > 0)
 		{
 			tk2dSprite sprite2 = GameObject.Find("mover_pet").GetComponent<tk2dSprite>();
 			float PetStat = DataManager.instance.Get_PetStat(PetIndex, SaveLoad.instance.pet_level[PetIndex]);
 			Vector3 targetScorePosition = new Vector3(sprite2.transform.localPosition.x, sprite2.transform.localPosition.y + 45, sprite2.transform.localPosition.z - 100);
-            BaseGame.barscript.AddScoreAni(coinn, targetScorePosition);
+            BaseGame.barscript.AddScoreAni(coinScore, targetScorePosition);
             
             tk2dAnimatedSprite ani_pet = GameObject.Find("mover_pet").transform.Find("moverpet_animation").gameObject.GetComponent<tk2dAnimatedSprite>();
             

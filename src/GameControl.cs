@@ -167,7 +167,7 @@ public class GameControl : MonoBehaviour {
 	/// </summary>
 	void Update_Warning() {
 		float _curTime=Time.time;
-		int _hj;
+		int _whole;
 		Color _color;
 		
 		UISlider _slider = GameObject.Find("05_hp_progress").GetComponent<UISlider>();
@@ -179,9 +179,9 @@ public class GameControl : MonoBehaviour {
 			return;
 		}
 		_curTime*=2;
-		_hj=(int)_curTime;
-		_curTime-=_hj;
-		if( (_hj%2)==0) {
+		_whole=(int)_curTime;
+		_curTime-=_whole;
+		if( (_whole%2)==0) {
 			_color=Color.white;
 			_color.g-=_curTime;
 			_color.b-=_curTime;
@@ -804,11 +804,11 @@ public class GameControl : MonoBehaviour {
 	/// toward a combo only outside a bonus event.
 	/// </summary>
 	public void Check_BlockScore( BLOCK_KIND _kind, Vector3 _position) {
-		int _socre=40+DataManager.instance.get_SubSkill5_value(SaveLoad.instance.chr_skill5_level);
+		int _score=40+DataManager.instance.get_SubSkill5_value(SaveLoad.instance.chr_skill5_level);
 		switch(_kind) {
 		case BLOCK_KIND.TWOBLOCK :
 		case BLOCK_KIND.ONEBLOCK :
-			_socre=60+DataManager.instance.get_SubSkill5_value(SaveLoad.instance.chr_skill5_level);
+			_score=60+DataManager.instance.get_SubSkill5_value(SaveLoad.instance.chr_skill5_level);
 			break;
 		}
 		BaseGame.AddPlayBlockBreak(1);
@@ -817,9 +817,9 @@ public class GameControl : MonoBehaviour {
 		}
 		
 		if( BaseGame.GetSelect_chr()==7 && BaseGame.GetSelect_pet()==20) {
-			_socre+=20;
+			_score+=20;
 		}
-		Set_PlusGameScore(_socre);
+		Set_PlusGameScore(_score);
 	}
 	
 	void Init_GameScore() {
@@ -842,13 +842,13 @@ public class GameControl : MonoBehaviour {
 		Update_Score(BaseGame.GetPlayScore());
 	}
 	
-	void Update_Score(int _socre) {
+	void Update_Score(int _score) {
 		if( score_textmesh==null) {
 			score_textmesh = GameObject.Find("03_score_value").GetComponent<tk2dTextMesh>();
 		}
 		// The format adds thousands separators and still shows 0. Example: 1234567 gives
 		// "1,234,567".
-		score_textmesh.text = string.Format("{0:###,###,###,##0}", _socre) + "";
+		score_textmesh.text = string.Format("{0:###,###,###,##0}", _score) + "";
 		score_textmesh.Commit();
 	}
 	
@@ -1164,7 +1164,7 @@ public class GameControl : MonoBehaviour {
 	/// <summary>
 	/// The text always shows BaseGame's gold, whatever value is passed in.
 	/// </summary>
-	void Update_Gold(int _socre) {
+	void Update_Gold(int _gold) {
 		if( gold_textmesh==null) {
 			gold_textmesh = GameObject.Find("01_gold_value").GetComponent<tk2dTextMesh>();
 		}

@@ -1034,8 +1034,8 @@ public class bar_script : MonoBehaviour {
 			return;
 		}
 		//bar_head 베이스 중 차지 않게 하는 설정
-		GameObject objtoc = GameObject.Find("BaseTouch");
-		objtoc.SendMessage ("bar_head_coll", -headDownFix,SendMessageOptions.DontRequireReceiver);
+		GameObject objTouch = GameObject.Find("BaseTouch");
+		objTouch.SendMessage ("bar_head_coll", -headDownFix,SendMessageOptions.DontRequireReceiver);
 
 		obj_player.localPosition = new Vector3(obj_player.localPosition.x,obj_player.localPosition.y - headDownFix,obj_player.localPosition.z);
 		obj_player_other.localPosition = new Vector3(obj_player_other.localPosition.x,obj_player_other.localPosition.y + headDownFix,obj_player_other.localPosition.z);
@@ -1053,8 +1053,8 @@ public class bar_script : MonoBehaviour {
 			headDownTime -= Time.deltaTime;
 			if(headDownTime <= 0f)
 			{
-				GameObject objtoc = GameObject.Find("BaseTouch");
-				objtoc.SendMessage ("bar_head_coll", +0f,SendMessageOptions.DontRequireReceiver);
+				GameObject objTouch = GameObject.Find("BaseTouch");
+				objTouch.SendMessage ("bar_head_coll", +0f,SendMessageOptions.DontRequireReceiver);
 				obj_player.localPosition = new Vector3(obj_player.localPosition.x,obj_player.localPosition.y + headDownFix,obj_player.localPosition.z);
 				obj_player_other.localPosition = new Vector3(obj_player_other.localPosition.x,obj_player_other.localPosition.y - headDownFix,obj_player_other.localPosition.z);
 			}

@@ -432,9 +432,9 @@ public class game_result : MonoBehaviour
 				coinhero12.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				coinhero12.MakePixelPerfect();
 				
-				Vector3 vvv = coinhero12.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinhero12.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinhero12.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinhero12.transform.parent.localPosition = parentPos;
 				
 				coinpos += 80;
 			}
@@ -454,9 +454,9 @@ public class game_result : MonoBehaviour
 				coinhero12.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				coinhero12.MakePixelPerfect();
 				
-				Vector3 vvv = coinhero12.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinhero12.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinhero12.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinhero12.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 		}
@@ -482,9 +482,9 @@ public class game_result : MonoBehaviour
 				coinpet12.spriteName = "pet_" + (7);
 				coinpet12.MakePixelPerfect();
 				
-				Vector3 vvv = coinpet12.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinpet12.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinpet12.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinpet12.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 		}
@@ -577,9 +577,9 @@ public class game_result : MonoBehaviour
 				coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				coinhero11.MakePixelPerfect();
 				
-				Vector3 vvv = coinhero11.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinhero11.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinhero11.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinhero11.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 		}
@@ -597,9 +597,9 @@ public class game_result : MonoBehaviour
 				coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				coinhero11.MakePixelPerfect();
 				
-				Vector3 vvv = coinhero11.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinhero11.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinhero11.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinhero11.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 		}
@@ -615,9 +615,9 @@ public class game_result : MonoBehaviour
 				coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				coinhero11.MakePixelPerfect();
 
-				Vector3 vvv = coinhero11.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinhero11.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinhero11.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinhero11.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 			
@@ -640,9 +640,9 @@ public class game_result : MonoBehaviour
 				coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				coinhero11.MakePixelPerfect();
 				
-				Vector3 vvv = coinhero11.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinhero11.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinhero11.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinhero11.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 		}
@@ -659,9 +659,9 @@ public class game_result : MonoBehaviour
 				coinpet11.spriteName = "pet_" + (SaveLoad.instance.selectpet + 1);
 				coinpet11.MakePixelPerfect();
 				
-				Vector3 vvv = coinpet11.transform.parent.localPosition;
-				vvv.x = coinpos;
-				coinpet11.transform.parent.localPosition = vvv;
+				Vector3 parentPos = coinpet11.transform.parent.localPosition;
+				parentPos.x = coinpos;
+				coinpet11.transform.parent.localPosition = parentPos;
 				coinpos += 80;
 			}
 		}

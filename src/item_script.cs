@@ -203,13 +203,13 @@ public class item_script : MonoBehaviour {
     {
         // The target object name is "0" plus the slot number, so this only fits single-digit
         // slots.
-        GameObject obj_ojbendpos = GameObject.Find("0" + (index - 11) + "_alphabet");
+        GameObject obj_endpos = GameObject.Find("0" + (index - 11) + "_alphabet");
         TweenPosition twp = gameObject.AddComponent<TweenPosition>();
         twp.method = UITweener.Method.EaseOut;
         twp.style = UITweener.Style.Once;
         twp.eventReceiver = gameObject;
         twp.from = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
-        twp.to = new Vector3(obj_ojbendpos.transform.localPosition.x, obj_ojbendpos.transform.localPosition.y, -200f);
+        twp.to = new Vector3(obj_endpos.transform.localPosition.x, obj_endpos.transform.localPosition.y, -200f);
         twp.callWhenFinished = "repositionEnd";
         twp.duration = 1;
         twp.enabled = true;
