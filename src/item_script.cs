@@ -226,7 +226,7 @@ public class item_script : MonoBehaviour {
     }
     void Update_BonusItem() {
         // Only ordinals 12 to 19 are letter bonuses.
-        if ((int)itemtype < 12 || (int)itemtype > 19)
+        if (itemtype < ITEM_KIND.BONUS_1 || itemtype > ITEM_KIND.BONUS_8)
         {
             return;
         }
