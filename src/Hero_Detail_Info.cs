@@ -202,13 +202,13 @@ public class Hero_Detail_Info : MonoBehaviour
 		androidMng.Instance.Insert_ProcCancel(this.gameObject, "Close");
 	}
 	
-	public void Show (int intex)
+	public void Show (int _index)
 	{
 		// Show() runs first, but the panel gets its data only from SetInfo at the end of this
 		// method.
 		Show();
 		
-		Hero_index = intex;
+		Hero_index = _index;
 		// The level is cached before SetInfo so Update does not trigger a second redraw.
 		preHero_level = SaveLoad.instance.chr_level [Hero_index];
 		SetInfo();

@@ -213,8 +213,8 @@ public class Rank_script : MonoBehaviour {
 			isMe = true;
 		}
 		
-		GameObject ob = (GameObject)Instantiate(  (GameObject)Resources.Load("prefabs/020_RankInfo_Panel"));
-		RankDetailInfo script = ob.GetComponent<RankDetailInfo>();
+		GameObject panel = (GameObject)Instantiate(  (GameObject)Resources.Load("prefabs/020_RankInfo_Panel"));
+		RankDetailInfo script = panel.GetComponent<RankDetailInfo>();
 		script.Show_panel(username.text,userlevel.text,userscore.text,userchar.spriteName,userpet.spriteName,textureImg.GetComponent<UITexture>().mainTexture,isMe);
 	}
 }

@@ -69,11 +69,11 @@ public class popup_weekly : MonoBehaviour
     }
     public void setCountryTexture(UITexture tex, int countryCode)
     {
-        string forder = GameObject.Find("androidMng").GetComponent<androidMng>().get10IntTo2String(countryCode);
+        string country = GameObject.Find("androidMng").GetComponent<androidMng>().get10IntTo2String(countryCode);
 
         Material tmpMat = new Material(Shader.Find("Unlit/Transparent Colored"));
         tex.material = tmpMat;
-        Texture2D texture = Resources.Load("flag/" + forder + "-hd") as Texture2D;
+        Texture2D texture = Resources.Load("flag/" + country + "-hd") as Texture2D;
         if (texture == null) texture = Resources.Load("flag/default_country-hd") as Texture2D;
 
         tex.material.mainTexture = texture;

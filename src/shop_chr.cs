@@ -133,8 +133,8 @@ public class shop_chr : MonoBehaviour
     {
         _buyindex = _index;
 
-        GameObject ppPop = GameObject.Find("30_chr_popup_panel");
-        ppPop.GetComponent<Popup_basic>().Show();
+        GameObject popup = GameObject.Find("30_chr_popup_panel");
+        popup.GetComponent<Popup_basic>().Show();
 
         Util.Move_Panel("02_popup_chr_buy", true);
         UIAtlas.Sprite LangSprite = _TxtSpr.atlas.GetSprite("txt_popup_willbuy_" + SaveLoad.instance.Get_LangName());
@@ -179,8 +179,8 @@ public class shop_chr : MonoBehaviour
         Set_BuyCharacter(_buyindex);
         _buyindex = -1;
 
-        GameObject ppPop = GameObject.Find("30_chr_popup_panel");
-        ppPop.GetComponent<Popup_basic>().Close();
+        GameObject popup = GameObject.Find("30_chr_popup_panel");
+        popup.GetComponent<Popup_basic>().Close();
 
     }
 
@@ -188,8 +188,8 @@ public class shop_chr : MonoBehaviour
     {
         _buyindex = -1;
 
-        GameObject ppPop = GameObject.Find("30_chr_popup_panel");
-        ppPop.GetComponent<Popup_basic>().Close();
+        GameObject popup = GameObject.Find("30_chr_popup_panel");
+        popup.GetComponent<Popup_basic>().Close();
         BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_SELECT);
     }
 
