@@ -109,9 +109,9 @@ public class Rank_script : MonoBehaviour {
 		Material material = new Material (Shader.Find ("Unlit/Transparent Colored"));
 		texture.material= material;
 		
-		Texture2D tex2D= (Texture2D)Resources.Load("flag/"+country+"-hd")as Texture2D;
+		Texture2D tex2D= (Texture2D)Resources.Load("flag/"+country+"-hd");
 		// When a code has no flag image, the default flag is used.
-		if( tex2D == null ) tex2D= (Texture2D)Resources.Load("flag/default_country-hd")as Texture2D;		
+		if( tex2D == null ) tex2D= (Texture2D)Resources.Load("flag/default_country-hd");		
 		texture.material.mainTexture= tex2D;
 	}
 	

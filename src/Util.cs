@@ -83,8 +83,8 @@ public class Util : MonoBehaviour {
 	{
 		Texture2D result = new Texture2D(targetWidth, targetHeight, source.format, true);
 		Color[] rpixels = result.GetPixels(0);
-		float incX = (1.0f / (float)source.width) * ((float)source.width / (float)targetWidth);
-		float incY = (1.0f / (float)source.height) * ((float)source.height / (float)targetHeight);
+		float incX = (1.0f / source.width) * (source.width / (float)targetWidth);
+		float incY = (1.0f / source.height) * (source.height / (float)targetHeight);
 		for(int px = 0; px < rpixels.Length; px++)
 		{
 			rpixels[px] = source.GetPixelBilinear(incX * ((float)px%targetWidth), incY * Mathf.Floor(px/targetWidth));

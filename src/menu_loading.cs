@@ -38,7 +38,7 @@ public class menu_loading : MonoBehaviour
 	
 	public void Set_NextStep(MENU_STATE _step) {
 		if ( loading_img == null ) {
-			loading_img = GameObject.Find ("02_loading_bar") as GameObject;
+			loading_img = GameObject.Find ("02_loading_bar");
 			load_sprite = GameObject.Find ("01_loading_img").GetComponent<tk2dSprite> ();
 		}
 

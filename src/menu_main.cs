@@ -155,7 +155,7 @@ public class menu_main : MonoBehaviour
 		// Starts at today's midnight and walks forward to the next Monday 00:00. For example, from
 		// Wednesday 15:00 this reaches the following Monday.
 		DateTime nextResetDatetime = new DateTime (dateTime.Year, dateTime.Month, dateTime.Day, hour, 0, 0);
-		for (; nextResetDatetime.DayOfWeek != dayOfWeek; nextResetDatetime = nextResetDatetime.AddDays((double)1)) {
+		for (; nextResetDatetime.DayOfWeek != dayOfWeek; nextResetDatetime = nextResetDatetime.AddDays(1)) {
 		}
 
 		// Only possible when today is Monday and midnight has passed. The reset moment is then in
@@ -166,9 +166,9 @@ public class menu_main : MonoBehaviour
 				requestRank = true;
 			}
 
-			nextResetDatetime = nextResetDatetime.AddDays ((double)1);
+			nextResetDatetime = nextResetDatetime.AddDays (1);
 				
-			for (; nextResetDatetime.DayOfWeek != dayOfWeek; nextResetDatetime = nextResetDatetime.AddDays((double)1)) {
+			for (; nextResetDatetime.DayOfWeek != dayOfWeek; nextResetDatetime = nextResetDatetime.AddDays(1)) {
 			}
 		}
 
@@ -366,7 +366,7 @@ public class menu_main : MonoBehaviour
 	///</summary>
 	private void OpenGPGS() {
 		GameObject gpgs = null;
-		gpgs = GameObject.Find ("207_gpgs_panel(Clone)") as GameObject;
+		gpgs = GameObject.Find ("207_gpgs_panel(Clone)");
 		
 		// Acts as a toggle: it opens the panel when none exists and closes it otherwise. Unity
 		// names instantiated copies with the "(Clone)" suffix searched for here.

@@ -1009,7 +1009,7 @@ public class netManager : MonoBehaviour
 		int		ScreenHeight = Screen.height;
 		int		buttonWidth = ScreenWidth / 3;
 		int		buttonHeight = ScreenHeight / 20;
-		GUI.skin.button.fontSize = (int)(ScreenWidth / 50);
+		GUI.skin.button.fontSize = ScreenWidth / 50;
 
 		ScreenWidth = buttonWidth;
 
