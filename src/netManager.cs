@@ -553,7 +553,7 @@ public class netManager : MonoBehaviour
 
 	public void On_ConnectError( int ErrorNum )
 	{
-		if( ErrorNum == 4 )
+		if( ErrorNum == EventObj.ERROR_LOST )
 		{
 			m_Send_packetCMD = m_Lastcmd;
 		}
